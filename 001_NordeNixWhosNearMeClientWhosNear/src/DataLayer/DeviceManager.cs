@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using NordeNix.WhosNearMe.Client.WhosNearMeLib.WebServicesConnection;
-using NordeNix.WhosNearMe.Client.WhosNearMeLib.Extensions;
 using NordeNix.WhosNearMe.Client.WhosNearMeLib.NativeMethods;
 
 namespace NordeNix.WhosNearMe.Client.WhosNearMeLib.DataLayer

@@ -1,0 +1,13 @@
+namespace NordeNix.WhosNearMe.Client.WhosNearMeLib
+{
+  /// <summary>
+  /// Where the service takes the device's location from.
+  /// </summary>
+  public enum LocationProvider
+  {
+    Unknown,
+    GPS,
+    CellTower,
+    IPAddress
+  }
+}
