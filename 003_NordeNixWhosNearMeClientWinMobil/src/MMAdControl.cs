@@ -77,6 +77,33 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic {
       }
     }
 
+    public bool UseIp {
+      get {
+        return mUseIp;
+      }
+      set {
+        mUseIp = value;
+      }
+    }
+
+    public int State {
+      get {
+        return mState;
+      }
+      set {
+        mState = value;
+      }
+    }
+
+    public int Zip {
+      get {
+        return mZip;
+      }
+      set {
+        mZip = value;
+      }
+    }
+
     private void aspectRatioPictureBox1_Click(object sender, EventArgs e) {
       if (!IsWebUrl(ClickUrl)) {
         return;
@@ -153,6 +180,11 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic {
         stringBuilder.Append("&lat=" + MMEnvironment.Latitude);
         stringBuilder.Append("&long=" + MMEnvironment.Longitude);
       }
+      // The state and ZIP code of the location found by IP go along when asked.
+      if (mUseIp) {
+        stringBuilder.Append("&state=" + mState);
+        stringBuilder.Append("&zip=" + mZip);
+      }
 
       string result = stringBuilder.ToString();
       return result;
@@ -206,5 +238,11 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic {
     string ClickUrl = "http://www.homepage.example";
 
     private bool mRotateAds;
+
+    private bool mUseIp;
+
+    private int mState;
+
+    private int mZip;
   }
 }

@@ -103,7 +103,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images
             if (!imageCache.ContainsKey(url))
             {
                 imageCache.Add(url, null);
-                Thread th = new Thread(new ThreadStart(loader.LoadPictureBoxImageThread));
+                Thread th = new Thread(new ThreadStart(loader.LoadAspectRatioPictureBoxImageThread));
                 th.Start();
             }
         }
@@ -195,7 +195,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images
             }
 
             if (aspectPictureBox != null)
-                aspectPictureBox.Invoke((MethodInvoker)delegate { aspectPictureBox.Update(); });
+                aspectPictureBox.Invoke((MethodInvoker)delegate { aspectPictureBox.Photo = new Bitmap((Image)m_imageCache[m_url]); });
         }
     }
 }

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System.Collections;
 using System.Drawing;
 using Resco.Controls.AdvancedList;
-using NordeNix.WhosNearMe.Client.WinMobile.UILogic.Data;
 using System.Reflection;
 namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images
 {
