@@ -436,7 +436,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 
                         // Column 0 of a nearby-user row is the DeviceProfileID.
                         int DeviceProfileID = Convert.ToInt32(e.DataRow[0]);
-                        NordeNix.WhosNearMe.Client.WhosNearMeLib.WebServicesConnection.PartialDeviceProfileEntity ThisProfile = DeviceManager.GetProfile(DeviceProfileID);
+                        NordeNix.WhosNearMe.Client.WhosNearMeLib.WebServicesConnection.ProfileEntityEx ThisProfile = DeviceManager.GetProfile(DeviceProfileID);
                         ViewProfile vpForm = new ViewProfile(ThisProfile);
 
                         System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
@@ -631,7 +631,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                     System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
                     int DeviceProfileID = Convert.ToInt32(e.DataRow[0]);
-                    NordeNix.WhosNearMe.Client.WhosNearMeLib.WebServicesConnection.PartialDeviceProfileEntity ThisProfile = DeviceManager.GetProfile(DeviceProfileID);
+                    NordeNix.WhosNearMe.Client.WhosNearMeLib.WebServicesConnection.ProfileEntityEx ThisProfile = DeviceManager.GetProfile(DeviceProfileID);
                     ViewProfile vpForm = new ViewProfile(ThisProfile);
 
                     System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;

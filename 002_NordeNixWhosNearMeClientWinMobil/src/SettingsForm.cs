@@ -52,13 +52,13 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 		    // A provider value not listed here leaves the designer default text "Unknown".
 		    switch (locationProvider)
 		    {
-                case LocationProvider.CellID:
+                case LocationProvider.CellTower:
                     locationProviderBox.Text = "Cell Tower Data";
                     break;
                 case LocationProvider.GPS:
                     locationProviderBox.Text = "GPS";
                     break;
-                case LocationProvider.IP:
+                case LocationProvider.IPAddress:
                     locationProviderBox.Text = "IP Address Geomap";
                     break;
                 case LocationProvider.Unknown:
