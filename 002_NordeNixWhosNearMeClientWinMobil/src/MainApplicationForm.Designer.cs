@@ -348,6 +348,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             // 
             this.messageList.BackColor = System.Drawing.Color.White;
             this.messageList.DataRows.Clear();
+            this.messageList.FooterRow.TemplateIndex = 2;
             this.messageList.DelayLoad = true;
             this.messageList.Dock = System.Windows.Forms.DockStyle.Fill;
             this.messageList.GridColor = System.Drawing.Color.FromArgb(((int)(((byte)(40)))), ((int)(((byte)(165)))), ((int)(((byte)(191)))));

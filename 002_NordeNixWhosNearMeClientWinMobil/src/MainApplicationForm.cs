@@ -618,6 +618,10 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                     }
                 }
             }
+            else if (e.Cell.Name == "MessageFriendBtn")
+            {
+                msgFriend_Click(sender, e);
+            }
         }
 
         private void messageList_CellClick_1(object sender, CellEventArgs e)
@@ -874,8 +878,8 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             SOMAEnvironment.GpsVal = this.ThisDeviceManager.AdvertiserCustomerDetails.Coordinates;
             // Without a stored age the ad environment is given 30.
             if (this.ThisDeviceManager.CurrentUserProfile.Age != null) { SOMAEnvironment.Age = (short)this.ThisDeviceManager.CurrentUserProfile.Age.Value; } else { SOMAEnvironment.Age = 30; }
-            // Only GenderID 2 is sent as female. Both 1 ("Unspecified") and 3 are sent as male.
-            SOMAEnvironment.Gender = this.ThisDeviceManager.CurrentUserProfile.GenderID == 2 ? SOMAConstants.UserGender.Female : SOMAConstants.UserGender.Male;
+            // Only GenderID 3 ("Female") is sent as female. Both 1 ("Unspecified") and 2 are sent as male.
+            SOMAEnvironment.Gender = this.ThisDeviceManager.CurrentUserProfile.GenderID == 3 ? SOMAConstants.UserGender.Female : SOMAConstants.UserGender.Male;
             SOMAEnvironment.DeviceID = NordeNix.WhosNearMe.Client.WhosNearMeLib.NativeMethods.UniqueDeviceID.GetDeviceID();
 
             this.adsControl1.RotateAds = true;
@@ -889,7 +893,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             if (coords.Length == 2) { MMEnvironment.Latitude = coords[0].Trim(); MMEnvironment.Longitude = coords[1].Trim(); }
             // Age is set only when known, so a value from an earlier call is not cleared.
             if (this.ThisDeviceManager.CurrentUserProfile.Age != null) { MMEnvironment.Age = this.ThisDeviceManager.CurrentUserProfile.Age.Value.ToString(); }
-            MMEnvironment.Gender = this.ThisDeviceManager.CurrentUserProfile.GenderID == 2 ? "female" : "male";
+            MMEnvironment.Gender = this.ThisDeviceManager.CurrentUserProfile.GenderID == 3 ? "female" : "male";
             MMEnvironment.DeviceID = NordeNix.WhosNearMe.Client.WhosNearMeLib.NativeMethods.UniqueDeviceID.GetDeviceID();
 
             // For CountryCode "1", State and ZIP must parse as integers. int.Parse throws on any

@@ -154,6 +154,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             textBox1.Size = new Size(200, 55);
             textBox1.TabIndex = 2;
             textBox1.TextChanged += new EventHandler(textBox1_TextChanged);
+            textBox1.KeyDown += new KeyEventHandler(textBox1_KeyDown);
             textBox1.GotFocus += new EventHandler(textBox1_GotFocus);
             textBox1.LostFocus += new EventHandler(textBox1_LostFocus);
             // 

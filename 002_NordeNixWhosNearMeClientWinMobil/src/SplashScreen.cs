@@ -269,11 +269,11 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 
                 if (!exitNow)
                 {
-                    mainForm.ShowDialog();
-
                     // if they just consented, switch to the third tab
                     if (isNewConsent)
                         mainForm.SelectTab(2);
+
+                    mainForm.ShowDialog();
                 }
             }
 

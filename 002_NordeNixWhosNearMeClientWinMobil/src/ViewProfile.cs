@@ -408,7 +408,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 			else if (toolbarControl1.SelectedIndex == 2)
 			{
 				MessageConversation conversationWindow = new MessageConversation(Profile.DeviceProfileID);
-				conversationWindow.ShowDialog();
+				conversationWindow.ShowDialog(this);
 			}
 			else if (toolbarControl1.SelectedIndex == 3)
 			{

@@ -16,6 +16,7 @@ using TabPage = Resco.Controls.CommonControls.TabPage;
 using TabItem = Resco.Controls.CommonControls.TabItem;
 using Resco.Controls.DetailView;
 using Resco.Controls.OutlookControls;
+using ToolbarControl = Resco.Controls.CommonControls.ToolbarControl;
 using Xunit;
 
 namespace WhosNearMe.Tests
@@ -113,6 +114,7 @@ namespace WhosNearMe.Tests
             Assert.True(File.Exists(FilePathBuilder.GetPathForFilename("Update13.dat")));
 
             MainApplicationForm shown = null;
+            int tabShown = -1;
             using (Ui ui = new Ui(f =>
             {
                 if (f is ConsentForm)
@@ -120,6 +122,7 @@ namespace WhosNearMe.Tests
                 if (!(f is MainApplicationForm))
                     return false;
                 shown = (MainApplicationForm)f;
+                tabShown = Ui.Get<Resco.Controls.CommonControls.TabControl>(f, "tabControl1").SelectedIndex;
                 Close(shown);
                 return true;
             }))
@@ -128,6 +131,7 @@ namespace WhosNearMe.Tests
             }
             Assert.NotNull(shown);
             Assert.True(File.Exists(DeviceIdPath));
+            Assert.Equal(2, tabShown);
         }
 
         [Fact]
@@ -328,6 +332,87 @@ namespace WhosNearMe.Tests
                 Assert.Contains(ui.Seen, text => text.Contains("You cannot message yourself."));
             }
             Assert.True(refused);
+        }
+
+        [Fact]
+        public void MessageFriendInTheFooterOpensTheFriendIdFormAndRefusesABadId()
+        {
+            DeviceManager me = Connect(null);
+            MainApplicationForm main = ShowMain();
+            main.SelectTab(1);
+            AdvancedList list = Ui.Get<AdvancedList>(main, "messageList");
+            Assert.Equal("Your ID: {0}", ((TextCell)list.Templates[list.FooterRow.TemplateIndex][0]).FormatString);
+
+            using (Ui ui = new Ui(f =>
+            {
+                if (!(f is InputFriendIdForm))
+                    return Ui.Press(f, "OK");
+                Ui.Get<TextBox>(f, "friendIDTextBox").Text = FriendManager.ConvertToFriendID(Id(me)) + "1";
+                return Ui.Menu(f, "OK");
+            }))
+            {
+                Ui.Tap(list, 55, 20);
+                Assert.Equal(2, ui.Seen.Count);
+                Assert.Contains("Your Friend ID: " + FriendManager.ConvertToFriendID(Id(me)), ui.Seen[0]);
+                Assert.EndsWith("You entered an invalid Friend ID.", ui.Seen[1]);
+            }
+        }
+
+        [Fact]
+        public void EnterSendsAMessage()
+        {
+            DeviceManager friend = Connect(null);
+            Connect(null);
+            MessageConversation conversation = new MessageConversation(Id(friend));
+            mForms.Add(conversation);
+            conversation.Show();
+            TextBox text = Ui.Get<TextBox>(conversation, "textBox1");
+            text.Text = "on my way";
+            Ui.Call(text, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+            Assert.Equal("on my way", Ui.Get<UIDataCache>(conversation, "m_uiCache").Messages.Rows[0][2]);
+        }
+
+        /// <summary>Taps the toolbar item with the given index; the items are 50 wide, centred.</summary>
+        private static void TapToolbarItem(Form form, int count, int item)
+        {
+            ToolbarControl toolbar = Ui.All<ToolbarControl>(form).Single();
+            Ui.Tap(toolbar, (toolbar.Width - count * 50) / 2 + item * 50 + 25, 25);
+        }
+
+        [Fact]
+        public void ProfileInAConversationOpenedFromAProfileGoesBackToIt()
+        {
+            Connect(null);
+            ViewProfile view = new ViewProfile(DeviceManager.GetProfile(Id(Connect(null))));
+            mForms.Add(view);
+            int views = 0;
+            using (new Ui(f =>
+            {
+                if (f is ViewProfile)
+                {
+                    // Message on the first profile; Back on any other one
+                    TapToolbarItem(f, 4, ++views == 1 ? 2 : 0);
+                    return true;
+                }
+                TapToolbarItem(f, 3, 1);
+                f.Close();
+                TapToolbarItem(view, 4, 0);
+                return true;
+            }))
+            {
+                view.ShowDialog();
+            }
+            Assert.Equal(1, views);
+        }
+
+        [Fact]
+        public void AFemaleProfileIsSentAsFemaleWithTheAdRequest()
+        {
+            DeviceManager device = Connect(null);
+            device.CurrentUserProfile.GenderID = 3;
+            device.SaveProfile();
+            ShowMain();
+            Assert.Equal("female", NordeNix.WhosNearMe.Client.WinMobile.UILogic.MMEnvironment.Gender);
         }
     }
 }
