@@ -6,7 +6,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.ComponentModel;
+using System.Net;
 using System.Windows.Forms;
+using Microsoft.WindowsCE.Forms;
+using NordeNix.WhosNearMe.Client.WinMobile.UILogic.Controls;
+using NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images;
 using NordeNix.WhosNearMe.Client.WhosNearMeLib;
 using NordeNix.WhosNearMe.Client.WhosNearMeLib.DataLayer;
 using NordeNix.WhosNearMe.Client.WhosNearMeLib.WebServicesConnection;
@@ -88,11 +92,12 @@ namespace WhosNearMe.Tests
         }
 
         /// <summary>Closes the main form, which a user can only minimize or end with the process.</summary>
-        internal static void Close(MainApplicationForm main)
+        internal static bool Close(MainApplicationForm main)
         {
             MethodInfo minimize = typeof(MainApplicationForm).GetMethod("MainApplicationForm_Closing", BindingFlags.Instance | BindingFlags.NonPublic);
             main.Closing -= (CancelEventHandler)Delegate.CreateDelegate(typeof(CancelEventHandler), main, minimize);
             main.Close();
+            return true;
         }
 
         internal static UIDataCache Cache(Form form)
@@ -413,6 +418,172 @@ namespace WhosNearMe.Tests
             device.SaveProfile();
             ShowMain();
             Assert.Equal("female", NordeNix.WhosNearMe.Client.WinMobile.UILogic.MMEnvironment.Gender);
+        }
+
+        [Fact]
+        public void AConnectionFailureIsShownAndLogged()
+        {
+            File.WriteAllText(DeviceIdPath, Guid.NewGuid().ToString("N"));
+            string log = FilePathBuilder.GetPathForFilename("ErrorLog.txt");
+            File.Delete(log);
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 1);
+            try
+            {
+                using (Ui ui = new Ui(f => Ui.Press(f, "OK")))
+                {
+                    Application.Run(new SplashScreen());
+                    Assert.Equal(new[] { ": Could not connect to service.  Check your connectivity or try again later." }, ui.Seen);
+                }
+            }
+            finally
+            {
+                StandInServer.Default.UseAsProxy();
+            }
+            Assert.Contains("WebException", File.ReadAllText(log));
+            File.Delete(log);
+        }
+
+        [Fact]
+        public void AnOptionalUpdateIsOfferedAndAnAnnouncementShown()
+        {
+            File.WriteAllText(DeviceIdPath, Guid.NewGuid().ToString("N"));
+            Func<Form, bool> answer = f => Ui.Press(f, "No") || Ui.Press(f, "OK") || (f is MainApplicationForm && Close((MainApplicationForm)f));
+            using (StandInServer.Start("--latest", "1.4"))
+            using (Ui ui = new Ui(answer))
+            {
+                Application.Run(new SplashScreen());
+                Assert.Equal(new[] { "Optional Update", "People Nearby" }, ui.Seen.Select(text => text.Split(':')[0]));
+            }
+            using (StandInServer.Start("--announce", "Welcome back"))
+            using (Ui ui = new Ui(answer))
+            {
+                Application.Run(new SplashScreen());
+                Assert.Equal(new[] { "Who's Near Me", "People Nearby" }, ui.Seen.Select(text => text.Split(':')[0]));
+                Assert.Contains("Welcome back", ui.Seen[0]);
+            }
+        }
+
+        [Fact]
+        public void ANearbyRowExpandsToViewTheProfileAndMessage()
+        {
+            DeviceManager other = Connect("310,410,7004,1005");
+            other.CurrentUserProfile.DisplayName = "Cleo";
+            other.SaveProfile();
+            Connect("310,410,7004,1005");
+            SettingsEntity settings = SettingsEntity.LoadSettings();
+            settings.OnlyWithName = true;
+            settings.MaxDistance = 5;
+            settings.SaveSettings();
+            MainApplicationForm main = ShowMain();
+            AdvancedList list = Ui.Get<AdvancedList>(main, "nearbyUsersList");
+            Assert.Equal("Cleo", Cache(main).NearbyUsers.DefaultView[0][1]);
+
+            using (Ui ui = new Ui(f =>
+            {
+                TapToolbarItem(f, f is ViewProfile ? 4 : 3, 0);
+                return true;
+            }))
+            {
+                Ui.Tap(list, 100, 20);
+                Assert.Equal(0, list.ActiveRowIndex);
+                Ui.Tap(list, 100, 57);
+                Ui.Tap(list, 187, 57);
+                Assert.Equal(new[] { "View Profile: Cleo", "Message" }, ui.Seen.Select(text => text.Split(':')[0] + (text.Contains("Cleo") ? ": Cleo" : "")));
+            }
+        }
+
+        [Fact]
+        public void TheFullScreenPhotoShowsTheLargePhotoAndATapClosesIt()
+        {
+            DeviceManager device = Connect(null);
+            using (Bitmap picture = new Bitmap(100, 50))
+            using (MemoryStream png = new MemoryStream())
+            {
+                picture.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                DeviceManager.SaveProfileImage(Id(device), png.ToArray());
+            }
+            int imageId = 1;
+            Ui.WaitFor(() => (imageId = DeviceManager.GetProfile(Id(device)).DisplayImageID) != 1);
+
+            FullScreenPhoto photo = new FullScreenPhoto(imageId);
+            mForms.Add(photo);
+            AspectRatioPictureBox box = Ui.Get<AspectRatioPictureBox>(photo, "aspectRatioPictureBox1");
+            Assert.Equal(new Size(960, 480), box.Photo.Size);
+            photo.Show();
+            Ui.Call(box, "OnClick", EventArgs.Empty);
+            Assert.False(photo.Visible);
+
+            FullScreenPhoto byDefault = new FullScreenPhoto(1);
+            mForms.Add(byDefault);
+            Assert.Equal(WebImages.m_defaultImage.Size, Ui.Get<AspectRatioPictureBox>(byDefault, "aspectRatioPictureBox1").Photo.Size);
+        }
+
+        [Fact]
+        public void NewMessagesRaiseANotificationOnlyWhileTheyAreTurnedOn()
+        {
+            Connect(null);
+            string friendDevice = File.ReadAllText(DeviceIdPath);
+            DeviceManager me = Connect(null);
+            MainApplicationForm main = ShowMain();
+            Notification notification = Ui.Get<Notification>(main, "notification1");
+
+            SendAs(friendDevice, Id(me), "ping");
+            Heartbeat(main);
+            Assert.True(notification.Visible);
+            Assert.Contains("1 new messages!", notification.Text);
+            Ui.Call(notification, "Submit", "view");
+            Assert.False(notification.Visible);
+            Assert.Equal(1, Ui.Get<Resco.Controls.CommonControls.TabControl>(main, "tabControl1").SelectedIndex);
+
+            Ui.Get<DeviceManager>(main, "ThisDeviceManager").AppSettings.ShowNotifications = false;
+            SendAs(friendDevice, Id(me), "ping again");
+            Heartbeat(main);
+            Assert.False(notification.Visible);
+        }
+
+        [Fact]
+        public void KeysMoveTheActiveRowAndChangeTabs()
+        {
+            Connect(null);
+            Connect(null);
+            MainApplicationForm main = ShowMain();
+            AdvancedList list = Ui.Get<AdvancedList>(main, "nearbyUsersList");
+            Resco.Controls.CommonControls.TabControl tabs = Ui.Get<Resco.Controls.CommonControls.TabControl>(main, "tabControl1");
+
+            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Down));
+            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Down));
+            Assert.Equal(1, list.ActiveRowIndex);
+            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Up));
+            Assert.Equal(0, list.ActiveRowIndex);
+            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+            Assert.Equal(-1, list.ActiveRowIndex);
+            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Right));
+            Assert.Equal(1, tabs.SelectedIndex);
+            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Left));
+            Assert.Equal(0, tabs.SelectedIndex);
+        }
+
+        [Fact]
+        public void ClosingTheMainWindowMinimizesIt()
+        {
+            Connect(null);
+            MainApplicationForm main = ShowMain();
+            main.Close();
+            Assert.False(main.IsDisposed);
+            Assert.Equal(FormBorderStyle.FixedDialog, main.FormBorderStyle);
+        }
+
+        [Fact]
+        public void AnUnhandledExceptionIsReportedAndWarnedOf()
+        {
+            MethodInfo handler = typeof(SplashScreen).Assembly.GetType("NordeNix.WhosNearMe.Client.WinMobile.Program")
+                .GetMethod("CurrentDomain_UnhandledException", BindingFlags.Static | BindingFlags.NonPublic);
+            using (Ui ui = new Ui(f => Ui.Press(f, "OK")))
+            {
+                handler.Invoke(null, new object[] { AppDomain.CurrentDomain, new UnhandledExceptionEventArgs(new InvalidOperationException("crash 42"), true) });
+                Assert.Contains("will now close", ui.Seen.Single());
+            }
+            Assert.True(StandInServer.Default.WaitForOutput("crash 42"));
         }
     }
 }
