@@ -15,6 +15,10 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 			// Registered before anything else runs, so errors raised during the splash screen are
 			// reported too.
 			AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
+			// UI-thread exceptions end the program through the handler below, as on the phone. Mono
+			// ignores the mode and raises ThreadException instead.
+			Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+			Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(Application_ThreadException);
 
 			System.Net.ServicePointManager.Expect100Continue = false;
 			System.Net.ServicePointManager.DefaultConnectionLimit = 50;
@@ -22,6 +26,12 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 			Application.Run(new SplashScreen());
 			Application.Exit();
         }
+
+		static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
+		{
+			CurrentDomain_UnhandledException(sender, new UnhandledExceptionEventArgs(e.Exception, true));
+			Environment.Exit(1);
+		}
 
 		static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
 		{
