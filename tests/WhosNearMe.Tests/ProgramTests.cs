@@ -546,21 +546,42 @@ namespace WhosNearMe.Tests
         {
             Connect(null);
             Connect(null);
+            Connect(null);
             MainApplicationForm main = ShowMain();
             AdvancedList list = Ui.Get<AdvancedList>(main, "nearbyUsersList");
             Resco.Controls.CommonControls.TabControl tabs = Ui.Get<Resco.Controls.CommonControls.TabControl>(main, "tabControl1");
 
-            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Down));
-            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Down));
+            list.Focus();
+            Key(main, Keys.Down);
+            Key(main, Keys.Down);
             Assert.Equal(1, list.ActiveRowIndex);
-            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Up));
+            Key(main, Keys.Up);
             Assert.Equal(0, list.ActiveRowIndex);
-            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+            Key(main, Keys.Enter);
             Assert.Equal(-1, list.ActiveRowIndex);
-            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Right));
+            Key(main, Keys.Right);
             Assert.Equal(1, tabs.SelectedIndex);
-            Ui.Call(main, "OnKeyDown", new KeyEventArgs(Keys.Left));
-            Assert.Equal(0, tabs.SelectedIndex);
+            // Whatever holds the focus: the tab strip, the profile's view, a button.
+            tabs.Focus();
+            Key(main, Keys.Right);
+            Assert.Equal(2, tabs.SelectedIndex);
+            Ui.Get<DetailView>(main, "userProfileView").Focus();
+            Key(main, Keys.Right);
+            Assert.Equal(3, tabs.SelectedIndex);
+            Ui.Get<ImageButton>(main, "minimizeBtn").Focus();
+            Key(main, Keys.Left);
+            Assert.Equal(2, tabs.SelectedIndex);
+        }
+
+        /// <summary>A key pressed on the keyboard, handed to the focused control as the window system does.</summary>
+        private static void Key(Form form, Keys key)
+        {
+            Control focused = form;
+            while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null)
+                focused = ((ContainerControl)focused).ActiveControl;
+            Message message = Message.Create(focused.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+            if (focused.PreProcessControlMessage(ref message) != PreProcessControlState.MessageProcessed)
+                Ui.Call(focused, "WndProc", message);
         }
 
         [Fact]

@@ -357,6 +357,11 @@ namespace Resco.Controls.CommonControls
             }
         }
 
+        protected override bool IsInputKey(Keys keyData)
+        {
+            return PhoneKeys.IsArrow(keyData) || base.IsInputKey(keyData);
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);

@@ -532,6 +532,11 @@ namespace Resco.Controls.DetailView
             return string.Empty;
         }
 
+        protected override bool IsInputKey(Keys keyData)
+        {
+            return CommonControls.PhoneKeys.IsArrow(keyData) || base.IsInputKey(keyData);
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);

@@ -146,6 +146,11 @@ namespace Resco.Controls.OutlookControls
             }
         }
 
+        protected override bool IsInputKey(Keys keyData)
+        {
+            return CommonControls.PhoneKeys.IsArrow(keyData) || base.IsInputKey(keyData);
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
