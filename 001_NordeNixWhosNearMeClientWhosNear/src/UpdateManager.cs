@@ -28,6 +28,8 @@ namespace NordeNix.WhosNearMe.Client.WhosNearMeLib
         // open a write stream and write the file contents to disk
         string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "WhosNearMe.cab");
         if (File.Exists(filePath)) File.Delete(filePath);
+        using (ws)
+        using (stream)
         using (FileStream output = new FileStream(filePath, FileMode.Create))
         {
           byte[] buffer = new byte[4096];

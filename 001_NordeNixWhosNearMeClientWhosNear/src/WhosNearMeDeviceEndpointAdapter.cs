@@ -9,7 +9,7 @@ namespace NordeNix.WhosNearMe.Client.WhosNearMeLib
   public class WhosNearMeDeviceEndpointAdapter : WhosNearMeDeviceEndpoint
   {
     public object AbsoluteConnectionLock = new object();
-    protected new object[] Invoke(string methodName, object[] parameters)
+    protected override object[] Invoke(string methodName, object[] parameters)
     {
       object[] results;
       lock (AbsoluteConnectionLock)

@@ -120,6 +120,18 @@ namespace WhosNearMe.Tests
             Assert.Equal("chess maths", profile.Intrests);
             Assert.InRange(profile.LastContact.ToUniversalTime(), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1));
             Assert.Throws<SoapException>(() => DeviceManager.GetProfile(-1));
+
+            // calls to the service go one at a time: one waits while another holds the connection
+            object connection = Ui.Get<WhosNearMeDeviceEndpointAdapter>(manager, "mWhosNearMeEndpoint").AbsoluteConnectionLock;
+            ProfileEntityEx waited = null;
+            Thread call = new Thread(() => waited = DeviceManager.GetProfile(Id(manager)));
+            lock (connection)
+            {
+                call.Start();
+                Assert.False(call.Join(1000));
+            }
+            Assert.True(call.Join(15000));
+            Assert.Equal("Ada", waited.DisplayName);
         }
 
         [Fact]
@@ -212,6 +224,10 @@ namespace WhosNearMe.Tests
             DeviceManager manager = ConnectNewDevice();
             Assert.Equal("Welcome to Who's Near Me, Ada!", manager.QueryServerForStringResponse("Welcome", new[] { "Ada" }, false));
             Assert.Equal("", manager.QueryServerForStringResponse("NoSuchString", null, false));
+            // a query that fails while the service can't be reached is not cached: it is asked again
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 1);
+            Assert.Equal("", manager.QueryServerForStringResponse("Welcome", new[] { "Ada" }, true));
+            StandInServer.Default.UseAsProxy();
             manager.QueryServerForStringResponse("Welcome", new[] { "Ada" }, true);
             Assert.Equal("Welcome to Who's Near Me, Ada!", manager.QueryServerForStringResponse("Welcome", new[] { "Bob" }, true));
         }

@@ -169,14 +169,14 @@ namespace NordeNix.WhosNearMe.Client.WhosNearMeLib.DataLayer
                 try
                 {
                     response = mWhosNearMeEndpoint.QueryForStringResponse(RequestName, Params);
+
+                    if (CanCache)
+                        mQueryResponseCache.Add(RequestName, response);
                 }
                 catch
                 {
                     response = "";
                 }
-
-                if (CanCache)
-                    mQueryResponseCache.Add(RequestName, response);
 
                 return response;
             }
@@ -188,9 +188,14 @@ namespace NordeNix.WhosNearMe.Client.WhosNearMeLib.DataLayer
 
         private void DoHeartbeatThread(object requestData)
         {
-            if (!HeartbeatInProgress)
+            bool startHeartbeat;
+            lock (mHeartbeatTimer)
             {
+                startHeartbeat = !HeartbeatInProgress;
                 HeartbeatInProgress = true;
+            }
+            if (startHeartbeat)
+            {
                 HeartbeatRequestData heartbeatRequest = (HeartbeatRequestData)requestData;
 
                 try

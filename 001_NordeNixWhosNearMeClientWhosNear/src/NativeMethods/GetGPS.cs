@@ -30,6 +30,7 @@ namespace NordeNix.WhosNearMe.Client.WhosNearMeLib.NativeMethods
                 {
                     try
                     {
+                        // No fix (null) fails here, so the GPS is marked as failed, not read as 0,0.
                         GpsPosition Position = GetPosition();
                         CurrentPosition.Latitude = (float)Position.Latitude;
                         CurrentPosition.Longitude = (float)Position.Longitude;
@@ -97,6 +98,8 @@ namespace NordeNix.WhosNearMe.Client.WhosNearMeLib.NativeMethods
                         );
 
                 }
+                else
+                    position = null;
 
                 // Free position memory
                 //
@@ -104,6 +107,7 @@ namespace NordeNix.WhosNearMe.Client.WhosNearMeLib.NativeMethods
             }
             catch
             {
+                position = null;
             }
             finally
             {

@@ -11,6 +11,11 @@ namespace NordeNix.WhosNearMe.Client.WhosNearMeLib.WebServicesConnection {
             this.Url = "http://www.nordenix.com/services/whosnearme/WhosNearMeDeviceEndpoint.asmx";
         }
 
+        // Every method below calls this, so a derived proxy can wrap each call.
+        protected new virtual object[] Invoke(string methodName, object[] parameters) {
+            return base.Invoke(methodName, parameters);
+        }
+
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://nordenix.com/WhosNearMe/DoDeviceConnection", RequestNamespace="http://nordenix.com/WhosNearMe/", ResponseNamespace="http://nordenix.com/WhosNearMe/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public DeviceConnectionResponseEntity DoDeviceConnection(string uniqueDeviceID, string version, string platform, int cellID, int mobileCountryCode, int mobileNetworkCode, int locationCode, SearchPreferenceEntity searchPreferences) {
             object[] results = this.Invoke("DoDeviceConnection", new object[] {
