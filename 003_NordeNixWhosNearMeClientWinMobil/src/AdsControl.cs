@@ -73,12 +73,12 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 			object[] userAgent = new object[] { "&device=", UrlEncode(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.UserAgent) };
 			length.Append(string.Concat(userAgent));
 
-			// Optional fields are added only when non-empty. Keywords and zip are appended without
-			// passing through UrlEncode.
+			// Optional fields are added only when non-empty. Zip is appended without passing
+			// through UrlEncode.
 			if (!string.IsNullOrEmpty(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.ContentKeyWords))
 			{
 				StringBuilder stringBuilder1 = stringBuilder;
-				object[] contentKeyWords = new object[] { "&kws=", NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.ContentKeyWords };
+				object[] contentKeyWords = new object[] { "&kws=", UrlEncode(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.ContentKeyWords) };
 				stringBuilder1.Append(string.Concat(contentKeyWords));
 			}
 			if (!string.IsNullOrEmpty(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.City))
@@ -243,8 +243,8 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 					{
 						((IDisposable)responseStream).Dispose();
 					}
+					response.Close();
 				}
-				response.Close();
 			}
 			finally
 			{
@@ -328,7 +328,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 					AdsControl.CurrentAdUrl = AdsControl.GetNodeValue(requestXml, "action", "target");
 					AdsControl.AdImage = this.DownloadImage(nodeValue);
 					// Beacon URLs are fetched only to register the view; the bitmaps are
-					// discarded. The first failure skips the remaining beacons but does not hide
+					// disposed. The first failure skips the remaining beacons but does not hide
 					// the new ad.
 					string[] nodeValue1 = AdsControl.GetNodeValue(requestXml, "beacon", 1);
 					if (nodeValue1 != null)
@@ -338,7 +338,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 							string[] strArrays = nodeValue1;
 							for (int i = 0; i < strArrays.Length; i++)
 							{
-								this.DownloadImage(strArrays[i]);
+								this.DownloadImage(strArrays[i]).Dispose();
 							}
 						}
 						catch
@@ -363,11 +363,22 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 			{
 				this.components.Dispose();
 			}
+			// Stops the rotation, so no timer pass reaches the disposed control.
+			if (disposing && this.refreshTimer != null)
+			{
+				this.refreshTimer.Dispose();
+				this.refreshTimer = null;
+			}
 			base.Dispose(disposing);
 		}
 
 		private void ScheduleNextRefresh()
 		{
+			// Rotation was turned off, or the control disposed, while this pass ran.
+			if (this.refreshTimer == null)
+			{
+				return;
+			}
 			if (base.InvokeRequired)
 			{
 				base.Invoke(new AdsControl.DelegateStandardPattern(this.ScheduleNextRefresh));
@@ -399,8 +410,8 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 					{
 						((IDisposable)responseStream).Dispose();
 					}
+					response.Close();
 				}
-				response.Close();
 			}
 			finally
 			{
@@ -438,10 +449,12 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 			// is passed on in its original case.
 			if (AdsControl.CurrentAdUrl.Length > 0 && (target.StartsWith("http://") || target.StartsWith("https://")))
 			{
-				Process process = new Process();
-				process.StartInfo.UseShellExecute = true;
-				process.StartInfo.FileName = AdsControl.CurrentAdUrl;
-				process.Start();
+				using (Process process = new Process())
+				{
+					process.StartInfo.UseShellExecute = true;
+					process.StartInfo.FileName = AdsControl.CurrentAdUrl;
+					process.Start();
+				}
 			}
 		}
 

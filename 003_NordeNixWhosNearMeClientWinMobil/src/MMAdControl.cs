@@ -108,10 +108,11 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic {
       if (!IsWebUrl(ClickUrl)) {
         return;
       }
-      Process p = new Process();
-      p.StartInfo.UseShellExecute = true;
-      p.StartInfo.FileName = ClickUrl;
-      p.Start();
+      using (Process p = new Process()) {
+        p.StartInfo.UseShellExecute = true;
+        p.StartInfo.FileName = ClickUrl;
+        p.Start();
+      }
     }
 
     private static bool IsWebUrl(string url) {
@@ -141,7 +142,10 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic {
         return;
       }
       try {
+        Bitmap previous = aspectRatioPictureBox1.Photo;
         aspectRatioPictureBox1.Photo = new Bitmap(AdImage);
+        if (previous != null)
+          previous.Dispose();
       }
       catch {
 
@@ -157,13 +161,11 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic {
         httpWebRequest.Method = "GET";
         httpWebRequest.AllowAutoRedirect = true;
 
-        HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-
+        using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
         using (Stream stream = httpWebResponse.GetResponseStream()) {
           xmlDocument.Load(stream);
           stream.Close();
         }
-        httpWebResponse.Close();
       }
       return xmlDocument;
     }
@@ -202,6 +204,11 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic {
       if (disposing && (components != null)) {
         components.Dispose();
       }
+      // Stops the rotation, so no timer pass reaches the disposed control.
+      if (disposing && refreshTimer != null) {
+        refreshTimer.Dispose();
+        refreshTimer = null;
+      }
       base.Dispose(disposing);
     }
 
@@ -211,19 +218,21 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic {
       lock (_adSync) {
         HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(imageUrl);
         httpWebRequest.AllowAutoRedirect = true;
-        HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-
+        using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
         using (Stream stream = httpWebResponse.GetResponseStream()) {
           image = new Bitmap(stream);
           stream.Close();
         }
-        httpWebResponse.Close();
       }
 
       return image;
     }
 
     private void ScheduleNextRefresh() {
+      // Rotation was turned off, or the control disposed, while this pass ran.
+      if (refreshTimer == null) {
+        return;
+      }
       if (InvokeRequired) {
         // We're not in the UI thread, so we need to call Invoke
         Invoke(new DelegateStandardPattern(ScheduleNextRefresh));

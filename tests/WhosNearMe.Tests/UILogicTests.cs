@@ -72,6 +72,14 @@ namespace WhosNearMe.Tests
             WebImages.LoadImageToPictureBox(url, box);
             Ui.WaitFor(() => box.Photo.Width == 96 && box.Photo.Height == 48);
             Assert.IsAssignableFrom<Image>(WebImages.m_imageCache[url]);
+
+            // a photo that can't be loaded leaves the default image, which a reset of the cache keeps
+            string missing = WebImages.GetImageUrl(987654, false);
+            WebImages.LoadImageToPictureBox(missing, box);
+            Ui.WaitFor(() => WebImages.m_imageCache[missing] != null);
+            WebImages.ResetImageCache();
+            WebImages.LoadImageToPictureBox(missing, box);
+            Assert.Equal(WebImages.m_defaultImage.Size, box.Photo.Size);
         }
 
         [Fact]

@@ -119,12 +119,14 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images
                 else
                 {
                     WebRequest r = WebRequest.Create(m_url);
-                    WebResponse o = r.GetResponse();
-                    Stream s = o.GetResponseStream();
-                    // The bitmap is built before the response is closed, because closing the
-                    // response ends the stream.
-                    Bitmap img = new Bitmap(s);
-                    o.Close();
+                    Bitmap img;
+                    using (WebResponse o = r.GetResponse())
+                    {
+                        Stream s = o.GetResponseStream();
+                        // The bitmap is built before the response is closed, because closing the
+                        // response ends the stream.
+                        img = new Bitmap(s);
+                    }
 
                     m_imageCache[m_url] = img;
                 }
@@ -152,10 +154,12 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images
                 else
                 {
                     WebRequest r = WebRequest.Create(m_url);
-                    WebResponse o = r.GetResponse();
-                    Stream s = o.GetResponseStream();
-                    Bitmap img = new Bitmap(s);
-                    o.Close();
+                    Bitmap img;
+                    using (WebResponse o = r.GetResponse())
+                    {
+                        Stream s = o.GetResponseStream();
+                        img = new Bitmap(s);
+                    }
 
                     m_imageCache[m_url] = img;
                 }
@@ -165,9 +169,15 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images
                 m_imageCache[m_url] = WebImages.m_defaultImage;
             }
 
-            // Control calls must run on the UI thread, so the repaint is marshalled with Invoke.
-            if (pictureBox != null)
-                pictureBox.Invoke((MethodInvoker)delegate { pictureBox.Update(); });
+            // Control calls must run on the UI thread, so the repaint is marshalled with Invoke. A
+            // control whose form was closed before the photo arrived has no window to invoke on.
+            try
+            {
+                if (pictureBox != null)
+                    pictureBox.Invoke((MethodInvoker)delegate { pictureBox.Update(); });
+            }
+            catch (InvalidOperationException)
+            { }
         }
 
         public void LoadAspectRatioPictureBoxImageThread()
@@ -181,10 +191,12 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images
                 else
                 {
                     WebRequest r = WebRequest.Create(m_url);
-                    WebResponse o = r.GetResponse();
-                    Stream s = o.GetResponseStream();
-                    Bitmap img = new Bitmap(s);
-                    o.Close();
+                    Bitmap img;
+                    using (WebResponse o = r.GetResponse())
+                    {
+                        Stream s = o.GetResponseStream();
+                        img = new Bitmap(s);
+                    }
 
                     m_imageCache[m_url] = img;
                 }
@@ -194,8 +206,13 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images
                 m_imageCache[m_url] = WebImages.m_defaultImage;
             }
 
-            if (aspectPictureBox != null)
-                aspectPictureBox.Invoke((MethodInvoker)delegate { aspectPictureBox.Photo = new Bitmap((Image)m_imageCache[m_url]); });
+            try
+            {
+                if (aspectPictureBox != null)
+                    aspectPictureBox.Invoke((MethodInvoker)delegate { aspectPictureBox.Photo = new Bitmap((Image)m_imageCache[m_url]); });
+            }
+            catch (InvalidOperationException)
+            { }
         }
     }
 }

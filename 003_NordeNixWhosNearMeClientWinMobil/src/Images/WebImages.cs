@@ -16,7 +16,8 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images
         public static Image m_loadingImage;
         static WebImages()
         {
-            m_imageCache = new Hashtable();
+            // Synchronized, as the download threads write to it while the UI thread reads it.
+            m_imageCache = Hashtable.Synchronized(new Hashtable());
             // Manifest names are the default namespace plus the file name; a rename breaks this
             // lookup, and the Bitmap constructor then fails.
             var fileStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("NordeNix.WhosNearMe.Client.WinMobile.UILogic.default_image.png");
@@ -43,7 +44,8 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images
                 PictureBoxControl.Tag = "";
             }
 
-            PictureBoxControl.Image = img;
+            // The control gets its own copy, as in the overload below.
+            PictureBoxControl.Image = new Bitmap(img);
         }
 
         public static void LoadImageToPictureBox(string ImageUrl, NordeNix.WhosNearMe.Client.WinMobile.UILogic.Controls.AspectRatioPictureBox PictureBoxControl)
@@ -62,23 +64,30 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Images
             }
 
             // The control gets its own copy, so disposing cache entries in ResetImageCache leaves
-            // this photo intact.
+            // this photo intact; the copy it replaces is disposed.
+            Bitmap previous = PictureBoxControl.Photo;
             PictureBoxControl.Photo = new Bitmap(img);
+            if (previous != null)
+                previous.Dispose();
         }
 
         public static void ResetImageCache()
         {
-            foreach (object obj in m_imageCache.Values)
+            lock (m_imageCache.SyncRoot)
             {
-                // The type check skips null in-flight entries. Clearing lets those URLs be
-                // downloaded again.
-                if (obj is Bitmap)
+                foreach (object obj in m_imageCache.Values)
                 {
-                    ((Bitmap)obj).Dispose();
+                    // The type check skips null in-flight entries, and the shared default image
+                    // that failed downloads leave is kept. Clearing lets those URLs be downloaded
+                    // again.
+                    if (obj is Bitmap && obj != m_defaultImage)
+                    {
+                        ((Bitmap)obj).Dispose();
+                    }
                 }
-            }
 
-            m_imageCache.Clear();
+                m_imageCache.Clear();
+            }
         }
 
         public static string GetImageUrl(int DisplayImageID, bool IsLarge)

@@ -278,12 +278,14 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 			}
 			
 			// Beacons are fetched after the completion flag is set, so drawing can start while
-			// they are still loading. The returned bitmaps are discarded.
+			// they are still loading. The returned bitmaps are disposed.
 			if (arrBeacon != null && arrBeacon.Length != 0)
 			{
 				for(int i = 0; i < arrBeacon.Length; i++)
 				{
-					communicator.DownloadImage(arrBeacon[i]);	
+					Bitmap beacon = communicator.DownloadImage(arrBeacon[i]);
+					if (beacon != null)
+						beacon.Dispose();
 				}	
 			}
 			_iLogger.WriteLog("SOMABanner::ShowImage - Image and Beacon download completed.",

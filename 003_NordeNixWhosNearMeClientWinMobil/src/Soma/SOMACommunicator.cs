@@ -102,7 +102,8 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 
 			if (Node != null)
 			{
-				return Node.Attributes[strattributeName].Value;
+				// An element without the attribute gives an empty string, as a missing element does.
+				return ((XmlElement)Node).GetAttribute(strattributeName);
 			}
 			return string.Empty;
 		}
@@ -118,12 +119,18 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 				// Also used for beacon URLs. Every failure is logged and returns null.
 				System.Net.WebRequest webReq = System.Net.WebRequest.Create(strImgUrl);
 				System.Net.WebResponse webResp = webReq.GetResponse();
-				Stream imgStream = webResp.GetResponseStream();
+				try
+				{
+					Stream imgStream = webResp.GetResponseStream();
 
-				// The bitmap is decoded from the stream before the response is closed.
-				Bitmap img = new Bitmap(imgStream);
-				webResp.Close();
-				return img;
+					// The bitmap is decoded from the stream before the response is closed.
+					Bitmap img = new Bitmap(imgStream);
+					return img;
+				}
+				finally
+				{
+					webResp.Close();
+				}
 			}
 			catch(NotSupportedException ex)
 			{

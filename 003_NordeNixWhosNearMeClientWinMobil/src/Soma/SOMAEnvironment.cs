@@ -158,12 +158,13 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 				{
 					try
 					{
-						mUserAgent = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Internet Settings\\5.0\\User Agent", false).GetValue("Platform").ToString();
+						using (RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Internet Settings\\5.0\\User Agent", false))
+							mUserAgent = key.GetValue("Platform").ToString();
 					}
 					catch
 					{
 						// Also reached when the key is absent, because OpenSubKey then returns
-						// null and the chained call throws.
+						// null and the call on it throws.
 						mUserAgent = "Windows CE";
 					}
 				}

@@ -39,7 +39,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 		private int _minHeight;
 		private int _adRefreshInterval;
 		private Color _backColor = Color.White;
-		private Color _textColor = Color.White;
+		private Color _textColor = Color.Black;
 		private Label _textAd;
 		private Font _textAdFont;
 		private Thread _drawAdThread;
@@ -148,10 +148,12 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 				{
 					// With UseShellExecute, the URL itself is the file name, and the shell opens
 					// it in the registered browser.
-					Process IE = new Process();
-					IE.StartInfo.UseShellExecute = true;
-					IE.StartInfo.FileName = _objSomaBanner.ClickThroughUrl;
-					IE.Start(); 
+					using (Process IE = new Process())
+					{
+						IE.StartInfo.UseShellExecute = true;
+						IE.StartInfo.FileName = _objSomaBanner.ClickThroughUrl;
+						IE.Start(); 
+					}
 					_iLogger.WriteLog("SOMABannerViewer::ClickAd - Started click-through URI : " + _objSomaBanner.ClickThroughUrl,
 						System.Convert.ToInt32(SOMAConstants.AppLoggerLevel.Info));
 				}
@@ -370,7 +372,8 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 			Font newFont;
 			Font basicFont;
 			// Graphics from a throwaway control, used only to measure the text.
-			Graphics g = new Control().CreateGraphics();
+			Control measureControl = new Control();
+			Graphics g = measureControl.CreateGraphics();
 			float iSize = 1; 
 			int height = 0;
 			int width = 0;
@@ -400,6 +403,8 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 				iSize += 1;
             }
 			_textAd.Font = basicFont;				// Set the font back into the label
+			g.Dispose();
+			measureControl.Dispose();
 			newFont = null;
 			basicFont = null;
 			_iLogger.WriteLog("SomaBannerViewer::SetFontSize - Font Size is set as = " + _textAd.Font.Size.ToString(),
@@ -436,6 +441,11 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 
 		private bool ShowContent()
 		{
+			// Content that fails the checks is not shown, and the current ad stays.
+			if (!IsContentAvailable())
+			{
+				return false;
+			}
 			// The panel is cleared first, so only the label or the image box is shown at a time.
 			RemovePanelContent();
 
@@ -464,13 +474,26 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 				Controls.Add(_imagebox); 
 				// The image box gets its own copy of the downloaded bitmap.
 				_imagebox.Photo = new Bitmap(_objSomaBanner.BannerImage);
-				_imagebox.Width = Width;
-				_imagebox.Height = Height;
+				// Fixed or flexible size, as the banner settings ask.
+				SetBannerImageSize();
 				_imagebox.Restrict = false;
 				_iLogger.WriteLog("SomaBannerViewer::ShowContent - Ad IMAGE content display done.", System.Convert.ToInt32(SOMAConstants.AppLoggerLevel.Info));
 				return true;
 			}
 			return false;
+		}
+
+		/// <summary>
+		///		Stops the refresh timer and the draw thread, so neither reaches the disposed panel.
+		///	</summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				_refreshTimer.Dispose();
+				AbortDrawAdThread();
+			}
+			base.Dispose(disposing);
 		}
 
 		/// <summary>
@@ -769,7 +792,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 		}
 
 		/// <summary>
-		///		Gets/Sets text Color when image is not availble. Default value is white color. 
+		///		Gets/Sets text Color when image is not availble. Default value is black color. 
 		///	</summary>
 		
 		public Color TextColor
