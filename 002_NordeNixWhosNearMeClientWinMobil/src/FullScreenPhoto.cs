@@ -101,10 +101,11 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                 // The full image is fetched synchronously in the constructor, so the form appears
                 // only after the download ends, and a failed request throws here.
                 WebRequest request = WebRequest.Create(WebImages.GetImageUrl(DisplayImageID, true));
-                WebResponse wrs = request.GetResponse();
-                Stream stream = wrs.GetResponseStream();
-                
-                aspectRatioPictureBox1.Photo = new System.Drawing.Bitmap(stream);
+                using (WebResponse wrs = request.GetResponse())
+                using (Stream stream = wrs.GetResponseStream())
+                {
+                    aspectRatioPictureBox1.Photo = new System.Drawing.Bitmap(stream);
+                }
             }
         }
 

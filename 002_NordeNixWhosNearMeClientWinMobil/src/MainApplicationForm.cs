@@ -446,12 +446,14 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                         this.PauseHeartbeat = true;
 
                         vpForm.ShowDialog();
+                        vpForm.Dispose();
 
                         this.PauseHeartbeat = false;
                     }
                     catch (Exception ex)
                     {
                         ErrorLogFile.LogError(ex, false);
+                        System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
                         MessageBox.Show("Unable to show user's profile.  Please try again.", "Failure");
                     }
 
@@ -469,11 +471,13 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                         System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 
                         messageForm.ShowDialog();
+                        messageForm.Dispose();
                         this.PauseHeartbeat = false;
                     }
                     catch (Exception ex)
                     {
                         ErrorLogFile.LogError(ex, false);
+                        System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
                         MessageBox.Show("Unable to open conversation.  Please try again.", "Failure");
                     }
 
@@ -584,6 +588,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                     System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 
                     messageForm.ShowDialog();
+                    messageForm.Dispose();
                     this.PauseHeartbeat = false;
                     // A heartbeat is forced after the conversation closes so that read counts
                     // reflect what was just viewed.
@@ -642,6 +647,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                     this.PauseHeartbeat = true;
 
                     vpForm.ShowDialog();
+                    vpForm.Dispose();
 
                     this.PauseHeartbeat = false;
                     DoHeartbeat();
@@ -926,6 +932,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                     System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 
                     messageForm.ShowDialog();
+                    messageForm.Dispose();
                     this.PauseHeartbeat = false;
                     DoHeartbeat();
                 }

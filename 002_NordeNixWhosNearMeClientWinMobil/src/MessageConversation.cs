@@ -409,6 +409,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                     ViewProfile frm = new ViewProfile(WhosNearMeLib.DataLayer.DeviceManager.GetProfile(profileId));
                     Cursor.Current = Cursors.Default;
                     frm.ShowDialog();
+                    frm.Dispose();
                     // Catches up on messages that arrived while the dialog was open.
                     UpdateMessages();
                     timer1.Enabled = true;

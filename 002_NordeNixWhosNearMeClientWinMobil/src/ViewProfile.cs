@@ -383,6 +383,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             FullScreenPhoto fullscreen = new FullScreenPhoto(Profile.DisplayImageID);
             Cursor.Current = Cursors.Default;
             fullscreen.ShowDialog();
+            fullscreen.Dispose();
 
         }
 
@@ -409,6 +410,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 			{
 				MessageConversation conversationWindow = new MessageConversation(Profile.DeviceProfileID);
 				conversationWindow.ShowDialog(this);
+				conversationWindow.Dispose();
 			}
 			else if (toolbarControl1.SelectedIndex == 3)
 			{
