@@ -4,7 +4,7 @@
 # e.g. ./start.sh --required 2.0. The settings, device id and logs live in the program's folder.
 set -euo pipefail
 cd "$(dirname "$0")"
-app=002_NordeNixWhosNearMeClientWinMobil/bin/Debug/net48
+app=NordeNix.WhosNearMe.Client.WinMobile/bin/Debug/net48
 server=stubs/WhosNearMeServer/bin/Debug/net48
 if [ ! -f "$app/WhosNearMe.exe" ] || [ ! -f "$server/WhosNearMeServer.exe" ]; then
   dotnet build WhosNearMe.slnx
