@@ -63,56 +63,43 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 			stringBuilder.Append("&format=IMG");
 			stringBuilder.Append("&response=XML");
 			stringBuilder.Append("&user=900");
-			stringBuilder.Append(string.Concat("&deviceid=", NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.DeviceID));
-			stringBuilder.Append(string.Concat("&height=", NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.DeviceHeight));
-			stringBuilder.Append(string.Concat("&width=", NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.DeviceWidth));
+			stringBuilder.Append(string.Concat("&deviceid=", SOMAEnvironment.DeviceID));
+			stringBuilder.Append(string.Concat("&height=", SOMAEnvironment.DeviceHeight));
+			stringBuilder.Append(string.Concat("&width=", SOMAEnvironment.DeviceWidth));
 			stringBuilder.Append("&client=somaapi-318");
-			stringBuilder.Append(string.Concat("&key=", NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.SecurityToken));
-			stringBuilder.Append(string.Concat("&ownid=", NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.DeviceID));
-			StringBuilder length = stringBuilder;
-			object[] userAgent = new object[] { "&device=", UrlEncode(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.UserAgent) };
-			length.Append(string.Concat(userAgent));
+			stringBuilder.Append(string.Concat("&key=", SOMAEnvironment.SecurityToken));
+			stringBuilder.Append(string.Concat("&ownid=", SOMAEnvironment.DeviceID));
+			stringBuilder.Append(string.Concat("&device=", UrlEncode(SOMAEnvironment.UserAgent)));
 
 			// Optional fields are added only when non-empty. Zip is appended without passing
 			// through UrlEncode.
-			if (!string.IsNullOrEmpty(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.ContentKeyWords))
+			if (!string.IsNullOrEmpty(SOMAEnvironment.ContentKeyWords))
 			{
-				StringBuilder stringBuilder1 = stringBuilder;
-				object[] contentKeyWords = new object[] { "&kws=", UrlEncode(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.ContentKeyWords) };
-				stringBuilder1.Append(string.Concat(contentKeyWords));
+				stringBuilder.Append(string.Concat("&kws=", UrlEncode(SOMAEnvironment.ContentKeyWords)));
 			}
-			if (!string.IsNullOrEmpty(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.City))
+			if (!string.IsNullOrEmpty(SOMAEnvironment.City))
 			{
-				StringBuilder length1 = stringBuilder;
-				object[] city = new object[] { "&city=", UrlEncode(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.City) };
-				length1.Append(string.Concat(city));
+				stringBuilder.Append(string.Concat("&city=", UrlEncode(SOMAEnvironment.City)));
 			}
-			if (!string.IsNullOrEmpty(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.Country))
+			if (!string.IsNullOrEmpty(SOMAEnvironment.Country))
 			{
-				StringBuilder stringBuilder2 = stringBuilder;
-				object[] country = new object[] { "&country=", UrlEncode(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.Country) };
-				stringBuilder2.Append(string.Concat(country));
+				stringBuilder.Append(string.Concat("&country=", UrlEncode(SOMAEnvironment.Country)));
 			}
-			if (!string.IsNullOrEmpty(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.Zip))
+			if (!string.IsNullOrEmpty(SOMAEnvironment.Zip))
 			{
-				StringBuilder length2 = stringBuilder;
-				object[] zip = new object[] { "&zip=", NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.Zip };
-				length2.Append(string.Concat(zip));
+				stringBuilder.Append(string.Concat("&zip=", SOMAEnvironment.Zip));
 			}
-			if (!string.IsNullOrEmpty(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.GpsVal))
+			if (!string.IsNullOrEmpty(SOMAEnvironment.GpsVal))
 			{
-				StringBuilder stringBuilder3 = stringBuilder;
-				object[] gpsVal = new object[] { "&gps=", UrlEncode(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.GpsVal) };
-				stringBuilder3.Append(string.Concat(gpsVal));
+				stringBuilder.Append(string.Concat("&gps=", UrlEncode(SOMAEnvironment.GpsVal)));
 			}
-			object[] age = new object[] { "&age=", NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.Age };
-			stringBuilder.Append(string.Concat(age));
+			stringBuilder.Append(string.Concat("&age=", SOMAEnvironment.Age));
 			// Only the first letter of the enum name is sent, lowercased: Male gives "m", Female
 			// gives "f".
-			stringBuilder.Append(string.Concat("&gender=", NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.Gender.ToString().Substring(0, 1).ToLower()));
+			stringBuilder.Append(string.Concat("&gender=", SOMAEnvironment.Gender.ToString().Substring(0, 1).ToLower()));
 			stringBuilder.Append(string.Concat("&adcount=", 1));
 			// The enum is concatenated by name, so this sends "SOLO", not its numeric value.
-			stringBuilder.Append(string.Concat("&position=", NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAConstants.BannerPosition.SOLO));
+			stringBuilder.Append(string.Concat("&position=", SOMAConstants.BannerPosition.SOLO));
 			return stringBuilder.ToString();
 		}
 
@@ -145,7 +132,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 					{
 						if (streamReader != null)
 						{
-							((IDisposable)streamReader).Dispose();
+							streamReader.Dispose();
 						}
 					}
 				}
@@ -153,7 +140,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 				{
 					if (responseStream != null)
 					{
-						((IDisposable)responseStream).Dispose();
+						responseStream.Dispose();
 					}
 				}
 				response.Close();
@@ -222,7 +209,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 			Monitor.Enter(AdsControl._adSync);
 			try
 			{
-				HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(new Uri(NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.RequestURL + this.BuildRequestUrl()));
+				HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(new Uri(SOMAEnvironment.RequestURL + this.BuildRequestUrl()));
 				httpWebRequest.ContentType = "application/x-www-form-urlencoded";
 				// All parameters travel in the query string; nothing is written to the request
 				// body.
@@ -241,7 +228,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 				{
 					if (responseStream != null)
 					{
-						((IDisposable)responseStream).Dispose();
+						responseStream.Dispose();
 					}
 					response.Close();
 				}
@@ -274,12 +261,12 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 			{
 				return null;
 			}
-			string[] innerText = new string[elementsByTagName.Count];
+			string[] values = new string[elementsByTagName.Count];
 			for (int i = 0; i < elementsByTagName.Count; i++)
 			{
-				innerText[i] = elementsByTagName[i].InnerText;
+				values[i] = elementsByTagName[i].InnerText;
 			}
-			return innerText;
+			return values;
 		}
 
 		/// <summary>
@@ -301,16 +288,16 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 		/// </summary>
 		private static int GetSomaUserID(XmlDocument xmlDocument)
 		{
-			int num;
+			int userId;
 			try
 			{
-				num = int.Parse(AdsControl.GetNodeValue(xmlDocument, "id"));
+				userId = int.Parse(AdsControl.GetNodeValue(xmlDocument, "id"));
 			}
 			catch
 			{
-				num = -1;
+				userId = -1;
 			}
-			return num;
+			return userId;
 		}
 
 		/// <summary>
@@ -324,21 +311,20 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 				XmlDocument requestXml = this.LoadRequestXml();
 				if (AdsControl.IsValidResponse(requestXml))
 				{
-					string nodeValue = AdsControl.GetNodeValue(requestXml, "link");
+					string imageUrl = AdsControl.GetNodeValue(requestXml, "link");
 					AdsControl.CurrentAdUrl = AdsControl.GetNodeValue(requestXml, "action", "target");
-					AdsControl.AdImage = this.DownloadImage(nodeValue);
+					AdsControl.AdImage = this.DownloadImage(imageUrl);
 					// Beacon URLs are fetched only to register the view; the bitmaps are
 					// disposed. The first failure skips the remaining beacons but does not hide
 					// the new ad.
-					string[] nodeValue1 = AdsControl.GetNodeValue(requestXml, "beacon", 1);
-					if (nodeValue1 != null)
+					string[] beaconUrls = AdsControl.GetNodeValue(requestXml, "beacon", 1);
+					if (beaconUrls != null)
 					{
 						try
 						{
-							string[] strArrays = nodeValue1;
-							for (int i = 0; i < strArrays.Length; i++)
+							for (int i = 0; i < beaconUrls.Length; i++)
 							{
-								this.DownloadImage(strArrays[i]).Dispose();
+								this.DownloadImage(beaconUrls[i]).Dispose();
 							}
 						}
 						catch
@@ -384,9 +370,9 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 				base.Invoke(new AdsControl.DelegateStandardPattern(this.ScheduleNextRefresh));
 				return;
 			}
-			// One-shot timer (period -1). The next pass starts 45000 ms after this one finishes,
-			// so the interval grows with request time.
-			this.refreshTimer.Change(45000, -1);
+			// One-shot timer (period Timeout.Infinite). The next pass starts 45000 ms after this
+			// one finishes, so the interval grows with request time.
+			this.refreshTimer.Change(45000, Timeout.Infinite);
 		}
 
 		private Bitmap DownloadImage(string imageUrl)
@@ -408,7 +394,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 				{
 					if (responseStream != null)
 					{
-						((IDisposable)responseStream).Dispose();
+						responseStream.Dispose();
 					}
 					response.Close();
 				}
@@ -471,7 +457,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 				{
 					// First fetch 5000 ms after enabling; later fetches are rescheduled by
 					// RefreshAd.
-					this.refreshTimer = new Timer(new TimerCallback(this.RefreshAd), null, 5000, -1);
+					this.refreshTimer = new Timer(new TimerCallback(this.RefreshAd), null, 5000, Timeout.Infinite);
 					return;
 				}
 				this.refreshTimer = null;
@@ -507,8 +493,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 							{
 								// "x2" is a minimum width: ASCII gives two digits, higher code
 								// units give more.
-								string str = string.Format("%{0:x2}", Convert.ToUInt32(chr));
-								stringBuilder.Append(str);
+								stringBuilder.Append(string.Format("%{0:x2}", Convert.ToUInt32(chr)));
 								break;
 							}
 						}

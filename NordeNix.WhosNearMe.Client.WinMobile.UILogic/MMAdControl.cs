@@ -188,8 +188,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic {
         stringBuilder.Append("&zip=" + mZip);
       }
 
-      string result = stringBuilder.ToString();
-      return result;
+      return stringBuilder.ToString();
     }
 
     private static string GetNodeValue(XmlDocument xmlDocument, string nodeName) {

@@ -21,13 +21,13 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 
 		static MMEnvironment()
 		{
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.MMEnvironment.Gender = "male";
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.MMEnvironment.Age = "30";
+			Gender = "male";
+			Age = "30";
 			// 32 hex characters with hyphens removed; it is not persisted, so it differs on every
 			// run.
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.MMEnvironment.DeviceID = Guid.NewGuid().ToString().Replace("-", "");
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.MMEnvironment.Latitude = "0";
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.MMEnvironment.Longitude = "0";
+			DeviceID = Guid.NewGuid().ToString().Replace("-", "");
+			Latitude = "0";
+			Longitude = "0";
 		}
 
 		public static string Age
@@ -127,8 +127,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic
 							}
 							default:
 							{
-								string str = string.Format("%{0:x2}", Convert.ToUInt32(chr));
-								stringBuilder.Append(str);
+								stringBuilder.Append(string.Format("%{0:x2}", Convert.ToUInt32(chr)));
 								break;
 							}
 						}

@@ -16,14 +16,13 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.NativeMethods
 
 		public static void Minimize(System.Windows.Forms.Form frm)
 		{
-			// The form gets a normal, boxed window before ShowWindow is called; 6 equals
-			// SW_MINIMIZED.
+			// The form gets a normal, boxed window before ShowWindow is called.
 			frm.FormBorderStyle = FormBorderStyle.FixedDialog;
 			frm.WindowState = FormWindowState.Normal;
 			frm.ControlBox = true;
 			frm.MinimizeBox = true;
 			frm.MaximizeBox = true;
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.NativeMethods.MinimizeWindow.ShowWindow(frm.Handle, 6);
+			ShowWindow(frm.Handle, SW_MINIMIZED);
 		}
 	}
 }

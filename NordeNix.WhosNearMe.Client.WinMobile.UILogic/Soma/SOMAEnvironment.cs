@@ -35,16 +35,16 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 		{
 			// UserAgent checks Length, so this must start as "" rather than null; an empty value
 			// triggers the registry lookup.
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.mUserAgent = "";
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.Country = "";
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.City = "";
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.Zip = string.Empty;
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.Gender = NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAConstants.UserGender.Male;
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.Age = 30;
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.GpsVal = string.Empty;
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.ContentKeyWords = "mobile";
+			mUserAgent = "";
+			Country = "";
+			City = "";
+			Zip = string.Empty;
+			Gender = SOMAConstants.UserGender.Male;
+			Age = 30;
+			GpsVal = string.Empty;
+			ContentKeyWords = "mobile";
 			// Set last. The seed never changes, so the token is the same on every run.
-			NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.SecurityToken = NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma.SOMAEnvironment.GetSecurityToken();
+			SecurityToken = GetSecurityToken();
 		}
 
 		/// <summary>
@@ -53,9 +53,9 @@ namespace NordeNix.WhosNearMe.Client.WinMobile.UILogic.Soma
 		/// </summary>
 		private static string GetSecurityToken()
 		{
-			MD5 str = MD5.Create();
+			MD5 md5 = MD5.Create();
 			string SecretKey = "YOUR_SOMA_KEY_SEED";
-			byte[] hash = str.ComputeHash(Encoding.Default.GetBytes(SecretKey));
+			byte[] hash = md5.ComputeHash(Encoding.Default.GetBytes(SecretKey));
 			StringBuilder stringBuilder = new StringBuilder();
 			for (int i = 0; i < hash.Length; i++)
 			{
