@@ -186,7 +186,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             // textCell1
             // 
             this.textCell1.CellSource.ColumnIndex = 1;
-            this.textCell1.Name = "textCell1";
             this.textCell1.Location = new System.Drawing.Point(60, 2);
             this.textCell1.Name = "DisplayName";
             this.textCell1.SelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(204)))), ((int)(((byte)(102)))));
@@ -200,7 +199,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.Gender.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.Gender.CellSource.ColumnIndex = 2;
-            this.Gender.Name = "Gender";
             this.Gender.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(102)))), ((int)(((byte)(102)))), ((int)(((byte)(102)))));
             this.Gender.Location = new System.Drawing.Point(60, 20);
             this.Gender.Name = "Gender";
@@ -210,7 +208,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             // 
             this.Age.Alignment = Resco.Controls.AdvancedList.Alignment.BottomLeft;
             this.Age.CellSource.ColumnIndex = 3;
-            this.Age.Name = "Age";
             this.Age.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(102)))), ((int)(((byte)(102)))), ((int)(((byte)(102)))));
             this.Age.Location = new System.Drawing.Point(147, 20);
             this.Age.Name = "Age";
@@ -222,7 +219,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.Distance.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.Distance.CellSource.ColumnIndex = 4;
-            this.Distance.Name = "Distance";
             this.Distance.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(102)))), ((int)(((byte)(102)))), ((int)(((byte)(102)))));
             this.Distance.Location = new System.Drawing.Point(170, 20);
             this.Distance.Name = "City";
@@ -255,7 +251,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             // textCell5
             // 
             this.textCell5.CellSource.ColumnIndex = 1;
-            this.textCell5.Name = "textCell5";
             this.textCell5.Location = new System.Drawing.Point(60, 2);
             this.textCell5.Name = "DisplayName";
             this.textCell5.Size = new System.Drawing.Size(232, 16);
@@ -266,7 +261,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.textCell6.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.textCell6.CellSource.ColumnIndex = 2;
-            this.textCell6.Name = "textCell6";
             this.textCell6.Location = new System.Drawing.Point(60, 20);
             this.textCell6.Name = "Gender";
             this.textCell6.Size = new System.Drawing.Size(112, 16);
@@ -274,7 +268,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             // textCell7
             // 
             this.textCell7.CellSource.ColumnIndex = 3;
-            this.textCell7.Name = "textCell7";
             this.textCell7.Location = new System.Drawing.Point(145, 20);
             this.textCell7.Name = "Age";
             this.textCell7.Size = new System.Drawing.Size(50, 16);
@@ -285,7 +278,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.textCell8.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.textCell8.CellSource.ColumnIndex = 4;
-            this.textCell8.Name = "textCell8";
             this.textCell8.Location = new System.Drawing.Point(170, 20);
             this.textCell8.Name = "Distance";
             this.textCell8.Size = new System.Drawing.Size(64, 16);
@@ -296,7 +288,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.ViewProfile.BorderColor = System.Drawing.Color.White;
             this.ViewProfile.ButtonStyle = Resco.Controls.AdvancedList.ButtonCell.ButtonType.BackgroundImage;
             this.ViewProfile.CellSource.ConstantData = "-1";
-            this.ViewProfile.Name = "ViewProfile";
             this.ViewProfile.ForeColor = System.Drawing.Color.White;
             this.ViewProfile.Location = new System.Drawing.Point(60, 42);
             this.ViewProfile.Name = "ViewProfile";
@@ -314,7 +305,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.Message.BorderColor = System.Drawing.Color.White;
             this.Message.ButtonStyle = Resco.Controls.AdvancedList.ButtonCell.ButtonType.BackgroundImage;
             this.Message.CellSource.ConstantData = "-1";
-            this.Message.Name = "Message";
             this.Message.ForeColor = System.Drawing.Color.White;
             this.Message.Location = new System.Drawing.Point(150, 42);
             this.Message.Name = "Message";
@@ -391,7 +381,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             // textCell10
             // 
             this.textCell10.CellSource.ColumnIndex = 1;
-            this.textCell10.Name = "textCell10";
             this.textCell10.Location = new System.Drawing.Point(60, 2);
             this.textCell10.Name = "MessageFrom";
             this.textCell10.Size = new System.Drawing.Size(145, 16);
@@ -402,7 +391,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.textCell11.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.textCell11.CellSource.ColumnIndex = 2;
-            this.textCell11.Name = "textCell11";
             this.textCell11.Location = new System.Drawing.Point(60, 20);
             this.textCell11.Name = "LastMessage";
             this.textCell11.Size = new System.Drawing.Size(300, 16);
@@ -413,7 +401,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.textCell13.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.textCell13.CellSource.ColumnIndex = 3;
-            this.textCell13.Name = "textCell13";
             this.textCell13.Location = new System.Drawing.Point(170, 2);
             this.textCell13.Name = "ReadStatus";
             this.textCell13.Size = new System.Drawing.Size(64, 16);
@@ -436,7 +423,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.messageImageb.Alignment = Resco.Controls.AdvancedList.Alignment.Left;
             this.messageImageb.AutoResize = true;
             this.messageImageb.CellSource.ColumnIndex = 4;
-            this.messageImageb.Name = "messageImageb";
             this.messageImageb.Location = new System.Drawing.Point(5, 5);
             this.messageImageb.Name = "messageImageb";
             this.messageImageb.Selectable = true;
@@ -445,7 +431,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             // textCell10b
             // 
             this.textCell10b.CellSource.ColumnIndex = 1;
-            this.textCell10b.Name = "textCell10b";
             this.textCell10b.Location = new System.Drawing.Point(60, 2);
             this.textCell10b.Name = "MessageFromb";
             this.textCell10b.Size = new System.Drawing.Size(145, 16);
@@ -456,7 +441,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.textCell11b.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.textCell11b.CellSource.ColumnIndex = 2;
-            this.textCell11b.Name = "textCell11b";
             this.textCell11b.Location = new System.Drawing.Point(60, 20);
             this.textCell11b.Name = "LastMessageb";
             this.textCell11b.Size = new System.Drawing.Size(300, 16);
@@ -467,7 +451,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.textCell13b.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.textCell13b.CellSource.ColumnIndex = 3;
-            this.textCell13b.Name = "textCell13b";
             this.textCell13b.Location = new System.Drawing.Point(170, 2);
             this.textCell13b.Name = "ReadStatusb";
             this.textCell13b.Size = new System.Drawing.Size(64, 16);
@@ -477,7 +460,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.OpenButton.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(40)))), ((int)(((byte)(165)))), ((int)(((byte)(191)))));
             this.OpenButton.BorderColor = System.Drawing.Color.White;
             this.OpenButton.ButtonStyle = Resco.Controls.AdvancedList.ButtonCell.ButtonType.BackgroundImage;
-            this.OpenButton.Name = "OpenButton";
             this.OpenButton.ForeColor = System.Drawing.Color.White;
             this.OpenButton.Location = new System.Drawing.Point(60, 42);
             this.OpenButton.Name = "OpenButton";
