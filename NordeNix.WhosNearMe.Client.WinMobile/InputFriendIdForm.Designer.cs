@@ -41,14 +41,14 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.keyDescriptor10 = new Resco.Controls.Keyboard.KeyDescriptor();
             this.keyDescriptor4 = new Resco.Controls.Keyboard.KeyDescriptor();
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
-            this.menuItem1 = new System.Windows.Forms.MenuItem();
-            this.menuItem2 = new System.Windows.Forms.MenuItem();
+            this.okMenuItem = new System.Windows.Forms.MenuItem();
+            this.cancelMenuItem = new System.Windows.Forms.MenuItem();
             this.headerLabel = new System.Windows.Forms.Label();
             this.friendIDTextBox = new System.Windows.Forms.TextBox();
             this.inputPanel1 = new Microsoft.WindowsCE.Forms.InputPanel();
             this.label7 = new System.Windows.Forms.Label();
             this.customKeyboard1 = new Resco.Controls.Keyboard.CustomKeyboard();
-            this.label1 = new System.Windows.Forms.Label();
+            this.yourFriendIDLabel = new System.Windows.Forms.Label();
             System.Windows.Forms.Label label2;
             System.Windows.Forms.Label label3;
             System.Windows.Forms.Label label4;
@@ -235,18 +235,18 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             // 
             // mainMenu1
             // 
-            this.mainMenu1.MenuItems.Add(this.menuItem1);
-            this.mainMenu1.MenuItems.Add(this.menuItem2);
+            this.mainMenu1.MenuItems.Add(this.okMenuItem);
+            this.mainMenu1.MenuItems.Add(this.cancelMenuItem);
             // 
-            // menuItem1
+            // okMenuItem
             // 
-            this.menuItem1.Text = "OK";
-            this.menuItem1.Click += new System.EventHandler(this.menuItem1_Click);
+            this.okMenuItem.Text = "OK";
+            this.okMenuItem.Click += new System.EventHandler(this.okMenuItem_Click);
             // 
-            // menuItem2
+            // cancelMenuItem
             // 
-            this.menuItem2.Text = "Cancel";
-            this.menuItem2.Click += new System.EventHandler(this.menuItem2_Click);
+            this.cancelMenuItem.Text = "Cancel";
+            this.cancelMenuItem.Click += new System.EventHandler(this.cancelMenuItem_Click);
             // 
             // headerLabel
             // 
@@ -306,15 +306,15 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.customKeyboard1.TabStop = false;
             this.customKeyboard1.KeyboardKeyUp += new Resco.Controls.Keyboard.KeyPressedEventHandler(this.customKeyboard1_KeyboardKeyUp);
             // 
-            // label1
+            // yourFriendIDLabel
             // 
-            this.label1.Dock = System.Windows.Forms.DockStyle.Top;
-            this.label1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
-            this.label1.Location = new System.Drawing.Point(10, 246);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(180, 15);
-            this.label1.Text = "Your Friend ID:";
-            this.label1.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+            this.yourFriendIDLabel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.yourFriendIDLabel.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
+            this.yourFriendIDLabel.Location = new System.Drawing.Point(10, 246);
+            this.yourFriendIDLabel.Name = "yourFriendIDLabel";
+            this.yourFriendIDLabel.Size = new System.Drawing.Size(180, 15);
+            this.yourFriendIDLabel.Text = "Your Friend ID:";
+            this.yourFriendIDLabel.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             // 
             // InputFriendIdForm
             // 
@@ -323,7 +323,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 268);
             this.ControlBox = false;
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.yourFriendIDLabel);
             this.Controls.Add(this.customKeyboard1);
             this.Controls.Add(this.label7);
             this.Controls.Add(this.friendIDTextBox);
@@ -344,8 +344,8 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
         private System.Windows.Forms.MainMenu mainMenu1;
         private System.Windows.Forms.Label headerLabel;
         private System.Windows.Forms.TextBox friendIDTextBox;
-        private System.Windows.Forms.MenuItem menuItem1;
-        private System.Windows.Forms.MenuItem menuItem2;
+        private System.Windows.Forms.MenuItem okMenuItem;
+        private System.Windows.Forms.MenuItem cancelMenuItem;
         private Microsoft.WindowsCE.Forms.InputPanel inputPanel1;
         private System.Windows.Forms.Label label7;
         private Resco.Controls.Keyboard.CustomKeyboard customKeyboard1;
@@ -360,6 +360,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
         private Resco.Controls.Keyboard.KeyDescriptor keyDescriptor9;
         private Resco.Controls.Keyboard.KeyDescriptor keyDescriptor10;
         private Resco.Controls.Keyboard.KeyDescriptor keyDescriptor4;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label yourFriendIDLabel;
     }
 }

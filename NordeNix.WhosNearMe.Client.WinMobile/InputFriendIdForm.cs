@@ -31,7 +31,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             InitializeComponent();
             // The user's own ID is kept so that OK can refuse it and the label can show it.
             friendId = FriendID;
-            label1.Text = "Your Friend ID: " + friendId;
+            yourFriendIDLabel.Text = "Your Friend ID: " + friendId;
         }
 
         /// <summary>
@@ -87,11 +87,11 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
         }
 
         /// <summary>
-        /// Handle the menuItem1_Click event
+        /// Handle the okMenuItem_Click event
         /// </summary>
         /// <param name="sender">object that threw the event</param>
         /// <param name="e">EventArgs</param>
-        private void menuItem1_Click(object sender, EventArgs e)
+        private void okMenuItem_Click(object sender, EventArgs e)
         {
             //don't allow messaging yourself
             if (friendId == friendIDTextBox.Text)
@@ -118,11 +118,11 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
         }
 
         /// <summary>
-        /// Handle the menuItem2_Click event
+        /// Handle the cancelMenuItem_Click event
         /// </summary>
         /// <param name="sender">object that threw the event</param>
         /// <param name="e">EventArgs</param>
-        private void menuItem2_Click(object sender, EventArgs e)
+        private void cancelMenuItem_Click(object sender, EventArgs e)
         {
             // Setting DialogResult before Close makes ShowDialog return Cancel.
             this.DialogResult = DialogResult.Cancel;

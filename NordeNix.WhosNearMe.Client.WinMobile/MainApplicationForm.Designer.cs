@@ -79,17 +79,17 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.AdditionalInformation = new Resco.Controls.DetailView.ItemTextBox();
             this.itemPageBreak2 = new Resco.Controls.DetailView.ItemPageBreak();
             this.tabPage4 = new Resco.Controls.CommonControls.TabPage();
-            this.imageButton2 = new Resco.Controls.OutlookControls.ImageButton();
+            this.exitBtn = new Resco.Controls.OutlookControls.ImageButton();
             this.panel3 = new System.Windows.Forms.Panel();
             this.minimizeBtn = new Resco.Controls.OutlookControls.ImageButton();
             this.label2 = new System.Windows.Forms.Label();
             this.panel2 = new System.Windows.Forms.Panel();
             this.forceRefreshBtn = new Resco.Controls.OutlookControls.ImageButton();
-            this.imageButton1 = new Resco.Controls.OutlookControls.ImageButton();
+            this.settingsBtn = new Resco.Controls.OutlookControls.ImageButton();
             this.optionsTitle = new System.Windows.Forms.Label();
             this.notification1 = new Microsoft.WindowsCE.Forms.Notification();
             this.inputPanel1 = new Microsoft.WindowsCE.Forms.InputPanel();
-            this.adsControl1 = new NordeNix.WhosNearMe.Client.WinMobile.UILogic.MMAdControl();
+            this.mmAdControl = new NordeNix.WhosNearMe.Client.WinMobile.UILogic.MMAdControl();
             this.tabControl1.SuspendLayout();
             this.NearbyPage.SuspendLayout();
             this.MessagesPage.SuspendLayout();
@@ -160,7 +160,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.nearbyUsersList.Templates.Add(this.SelectedRowTemplate);
             this.nearbyUsersList.TouchScrolling = true;
             this.nearbyUsersList.TouchSensitivity = 12;
-            this.nearbyUsersList.ButtonClick += new Resco.Controls.AdvancedList.ButtonEventHandler(this.advancedList1_ButtonClick);
+            this.nearbyUsersList.ButtonClick += new Resco.Controls.AdvancedList.ButtonEventHandler(this.nearbyUsersList_ButtonClick);
             // 
             // RowTemplate
             // 
@@ -357,7 +357,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.messageList.TouchScrolling = true;
             this.messageList.TouchSensitivity = 12;
             this.messageList.ButtonClick += new Resco.Controls.AdvancedList.ButtonEventHandler(this.messageList_ButtonClick);
-            this.messageList.CellClick += new Resco.Controls.AdvancedList.CellEventHandler(this.messageList_CellClick_1);
+            this.messageList.CellClick += new Resco.Controls.AdvancedList.CellEventHandler(this.messageList_CellClick);
             // 
             // rowTemplate2
             // 
@@ -732,7 +732,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             // tabPage4
             // 
             this.tabPage4.BackColor = System.Drawing.Color.White;
-            this.tabPage4.Controls.Add(this.imageButton2);
+            this.tabPage4.Controls.Add(this.exitBtn);
             this.tabPage4.Controls.Add(this.panel3);
             this.tabPage4.Controls.Add(this.label2);
             this.tabPage4.Controls.Add(this.panel2);
@@ -748,21 +748,21 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.tabPage4.TabItem.ImagePressed = ((System.Drawing.Bitmap)(resources.GetObject("resource.ImagePressed3")));
             this.tabPage4.TabItem.Name = "";
             // 
-            // imageButton2
+            // exitBtn
             // 
-            this.imageButton2.BackColor = System.Drawing.Color.Maroon;
-            this.imageButton2.BorderColor = System.Drawing.Color.White;
-            this.imageButton2.ButtonStyle = Resco.Controls.OutlookControls.ImageButton.ButtonType.BackgroundImage;
-            this.imageButton2.Dock = System.Windows.Forms.DockStyle.Top;
-            this.imageButton2.ForeColor = System.Drawing.Color.White;
-            this.imageButton2.GradientColors = new Resco.Controls.OutlookControls.GradientColor(System.Drawing.Color.Transparent, System.Drawing.Color.Transparent, Resco.Controls.OutlookControls.FillDirection.Horizontal);
-            this.imageButton2.Location = new System.Drawing.Point(0, 111);
-            this.imageButton2.Name = "imageButton2";
-            this.imageButton2.Size = new System.Drawing.Size(240, 40);
-            this.imageButton2.TabIndex = 4;
-            this.imageButton2.TextDefault = "Exit Application";
-            this.imageButton2.VistaButtonInflate = new System.Drawing.Size(-5, -5);
-            this.imageButton2.Click += new System.EventHandler(this.imageButton2_Click);
+            this.exitBtn.BackColor = System.Drawing.Color.Maroon;
+            this.exitBtn.BorderColor = System.Drawing.Color.White;
+            this.exitBtn.ButtonStyle = Resco.Controls.OutlookControls.ImageButton.ButtonType.BackgroundImage;
+            this.exitBtn.Dock = System.Windows.Forms.DockStyle.Top;
+            this.exitBtn.ForeColor = System.Drawing.Color.White;
+            this.exitBtn.GradientColors = new Resco.Controls.OutlookControls.GradientColor(System.Drawing.Color.Transparent, System.Drawing.Color.Transparent, Resco.Controls.OutlookControls.FillDirection.Horizontal);
+            this.exitBtn.Location = new System.Drawing.Point(0, 111);
+            this.exitBtn.Name = "exitBtn";
+            this.exitBtn.Size = new System.Drawing.Size(240, 40);
+            this.exitBtn.TabIndex = 4;
+            this.exitBtn.TextDefault = "Exit Application";
+            this.exitBtn.VistaButtonInflate = new System.Drawing.Size(-5, -5);
+            this.exitBtn.Click += new System.EventHandler(this.exitBtn_Click);
             // 
             // panel3
             // 
@@ -801,7 +801,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             // panel2
             // 
             this.panel2.Controls.Add(this.forceRefreshBtn);
-            this.panel2.Controls.Add(this.imageButton1);
+            this.panel2.Controls.Add(this.settingsBtn);
             this.panel2.Dock = System.Windows.Forms.DockStyle.Top;
             this.panel2.Location = new System.Drawing.Point(0, 31);
             this.panel2.Name = "panel2";
@@ -823,21 +823,21 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.forceRefreshBtn.VistaButtonInflate = new System.Drawing.Size(-5, -5);
             this.forceRefreshBtn.Click += new System.EventHandler(this.forceRefreshBtn_Click);
             // 
-            // imageButton1
+            // settingsBtn
             // 
-            this.imageButton1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(128)))));
-            this.imageButton1.BorderColor = System.Drawing.Color.White;
-            this.imageButton1.ButtonStyle = Resco.Controls.OutlookControls.ImageButton.ButtonType.BackgroundImage;
-            this.imageButton1.Dock = System.Windows.Forms.DockStyle.Left;
-            this.imageButton1.ForeColor = System.Drawing.Color.White;
-            this.imageButton1.GradientColors = new Resco.Controls.OutlookControls.GradientColor(System.Drawing.Color.Transparent, System.Drawing.Color.Transparent, Resco.Controls.OutlookControls.FillDirection.Horizontal);
-            this.imageButton1.Location = new System.Drawing.Point(0, 0);
-            this.imageButton1.Name = "imageButton1";
-            this.imageButton1.Size = new System.Drawing.Size(120, 40);
-            this.imageButton1.TabIndex = 4;
-            this.imageButton1.TextDefault = "Settings";
-            this.imageButton1.VistaButtonInflate = new System.Drawing.Size(-5, -5);
-            this.imageButton1.Click += new System.EventHandler(this.imageButton1_Click);
+            this.settingsBtn.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(128)))));
+            this.settingsBtn.BorderColor = System.Drawing.Color.White;
+            this.settingsBtn.ButtonStyle = Resco.Controls.OutlookControls.ImageButton.ButtonType.BackgroundImage;
+            this.settingsBtn.Dock = System.Windows.Forms.DockStyle.Left;
+            this.settingsBtn.ForeColor = System.Drawing.Color.White;
+            this.settingsBtn.GradientColors = new Resco.Controls.OutlookControls.GradientColor(System.Drawing.Color.Transparent, System.Drawing.Color.Transparent, Resco.Controls.OutlookControls.FillDirection.Horizontal);
+            this.settingsBtn.Location = new System.Drawing.Point(0, 0);
+            this.settingsBtn.Name = "settingsBtn";
+            this.settingsBtn.Size = new System.Drawing.Size(120, 40);
+            this.settingsBtn.TabIndex = 4;
+            this.settingsBtn.TextDefault = "Settings";
+            this.settingsBtn.VistaButtonInflate = new System.Drawing.Size(-5, -5);
+            this.settingsBtn.Click += new System.EventHandler(this.settingsBtn_Click);
             // 
             // optionsTitle
             // 
@@ -857,14 +857,14 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.notification1.Text = "";
             this.notification1.ResponseSubmitted += new Microsoft.WindowsCE.Forms.ResponseSubmittedEventHandler(this.notification1_ResponseSubmitted);
             // 
-            // adsControl1
+            // mmAdControl
             // 
-            this.adsControl1.BackColor = System.Drawing.Color.White;
-            this.adsControl1.Dock = System.Windows.Forms.DockStyle.Top;
-            this.adsControl1.Location = new System.Drawing.Point(0, 0);
-            this.adsControl1.Name = "adsControl1";
-            this.adsControl1.Size = new System.Drawing.Size(240, 42);
-            this.adsControl1.TabIndex = 3;
+            this.mmAdControl.BackColor = System.Drawing.Color.White;
+            this.mmAdControl.Dock = System.Windows.Forms.DockStyle.Top;
+            this.mmAdControl.Location = new System.Drawing.Point(0, 0);
+            this.mmAdControl.Name = "mmAdControl";
+            this.mmAdControl.Size = new System.Drawing.Size(240, 42);
+            this.mmAdControl.TabIndex = 3;
             // 
             // MainApplicationForm
             // 
@@ -873,7 +873,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 294);
             this.Controls.Add(this.tabControl1);
-            this.Controls.Add(this.adsControl1);
+            this.Controls.Add(this.mmAdControl);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.KeyPreview = true;
             this.Name = "MainApplicationForm";
@@ -937,11 +937,11 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
         private Resco.Controls.AdvancedList.ButtonCell DeleteButton;
         private System.Windows.Forms.Label optionsTitle;
         private System.Windows.Forms.Label label2;
-        private Resco.Controls.OutlookControls.ImageButton imageButton2;
+        private Resco.Controls.OutlookControls.ImageButton exitBtn;
         private System.Windows.Forms.Panel panel1;
         private Resco.Controls.OutlookControls.ImageButton saveProfileBtn;
         private Resco.Controls.OutlookControls.ImageButton changePhotoBtn;
-        private WhosNearMe.Client.WinMobile.UILogic.MMAdControl adsControl1;
+        private WhosNearMe.Client.WinMobile.UILogic.MMAdControl mmAdControl;
         private Resco.Controls.AdvancedList.RowTemplate MessageFooterTemplate;
         private Resco.Controls.AdvancedList.ButtonCell MessageFriendBtn;
         private Resco.Controls.AdvancedList.TextCell textCell3;
@@ -954,6 +954,6 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
         private Resco.Controls.OutlookControls.ImageButton minimizeBtn;
         private System.Windows.Forms.Panel panel2;
         private Resco.Controls.OutlookControls.ImageButton forceRefreshBtn;
-        private Resco.Controls.OutlookControls.ImageButton imageButton1;
+        private Resco.Controls.OutlookControls.ImageButton settingsBtn;
     }
 }

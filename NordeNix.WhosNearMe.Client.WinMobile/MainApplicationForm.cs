@@ -169,14 +169,14 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 
                     if (this.Menu != null) { this.Menu = null; }
 
-                    this.adsControl1.Visible = true;
+                    this.mmAdControl.Visible = true;
                     break;
                 case 1:
                     this.Text = "Conversations";
 
                     if (this.Menu != null) { this.Menu = null; }
 
-                    this.adsControl1.Visible = true;
+                    this.mmAdControl.Visible = true;
                     break;
                 case 2:
                     this.Text = "Your Profile";
@@ -184,14 +184,14 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                     // Only the profile tab gets a menu bar. The other tabs set Menu to null.
                     this.Menu = new MainMenu();
                     
-                    this.adsControl1.Visible = false;
+                    this.mmAdControl.Visible = false;
                     break;
                 case 3:
                     this.Text = "Options";
 
                     if (this.Menu != null) { this.Menu = null; }
 
-                    this.adsControl1.Visible = false;
+                    this.mmAdControl.Visible = false;
                     break;
             }
 
@@ -340,7 +340,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             saveProfileBtn.Width = saveProfileBtn.Parent.Width / 2;
 
             forceRefreshBtn.Width = forceRefreshBtn.Parent.Width / 2;
-            imageButton1.Width = imageButton1.Parent.Width / 2;
+            settingsBtn.Width = settingsBtn.Parent.Width / 2;
             minimizeBtn.Width = minimizeBtn.Parent.Width / 2; 
         }
         #endregion
@@ -425,7 +425,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             return removedRows;
         }
 
-        private void advancedList1_ButtonClick(object sender, CellEventArgs e)
+        private void nearbyUsersList_ButtonClick(object sender, CellEventArgs e)
         {
             switch (e.Cell.Name)
             {
@@ -629,7 +629,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             }
         }
 
-        private void messageList_CellClick_1(object sender, CellEventArgs e)
+        private void messageList_CellClick(object sender, CellEventArgs e)
         {
             // Only the photo in the expanded (selected) message row opens a profile. messageImageb
             // is the only selectable image cell.
@@ -837,7 +837,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             }
         }
 
-        private void imageButton1_Click(object sender, EventArgs e)
+        private void settingsBtn_Click(object sender, EventArgs e)
         {
             SettingsForm sForm = new SettingsForm(this.ThisDeviceManager.AppSettings, ThisDeviceManager.CurrentLocationProvider);
             sForm.ShowDialog();
@@ -852,7 +852,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             DoHeartbeat();
         }
 
-        private void imageButton2_Click(object sender, EventArgs e)
+        private void exitBtn_Click(object sender, EventArgs e)
         {
             this.IsClosing = true;
 
@@ -888,7 +888,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             SOMAEnvironment.Gender = this.ThisDeviceManager.CurrentUserProfile.GenderID == 3 ? SOMAConstants.UserGender.Female : SOMAConstants.UserGender.Male;
             SOMAEnvironment.DeviceID = NordeNix.WhosNearMe.Client.WhosNearMeLib.NativeMethods.UniqueDeviceID.GetDeviceID();
 
-            this.adsControl1.RotateAds = true;
+            this.mmAdControl.RotateAds = true;
         }
 
         private void SetMMBannerViewerProperties()
@@ -906,12 +906,12 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             // other text.
             if (this.ThisDeviceManager.AdvertiserCustomerDetails.CountryCode == "1")
             {
-                this.adsControl1.UseIp = true;
-                this.adsControl1.State = int.Parse(this.ThisDeviceManager.AdvertiserCustomerDetails.State);
-                this.adsControl1.Zip = int.Parse(this.ThisDeviceManager.AdvertiserCustomerDetails.ZIP);
+                this.mmAdControl.UseIp = true;
+                this.mmAdControl.State = int.Parse(this.ThisDeviceManager.AdvertiserCustomerDetails.State);
+                this.mmAdControl.Zip = int.Parse(this.ThisDeviceManager.AdvertiserCustomerDetails.ZIP);
             }
 
-            this.adsControl1.RotateAds = true;
+            this.mmAdControl.RotateAds = true;
         }
 
         private void msgFriend_Click(object sender, EventArgs e)

@@ -177,7 +177,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             sendBtn.TabIndex = 3;
             sendBtn.TextDefault = "Send";
             sendBtn.VistaButtonInflate = new Size(0, 0);
-            sendBtn.Click += new EventHandler(menuItem1_Click);
+            sendBtn.Click += new EventHandler(sendBtn_Click);
             // 
             // toolbarControl1
             // 
@@ -308,7 +308,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             }
         }
 
-        private void menuItem1_Click(object sender, EventArgs e)
+        private void sendBtn_Click(object sender, EventArgs e)
         {
             SendMessage();
         }

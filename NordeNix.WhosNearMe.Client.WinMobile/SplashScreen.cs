@@ -12,7 +12,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label SplashInfoLabel;
-		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.Label statusLabel;
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.Timer timer1;
         private NordeNix.WhosNearMe.Client.WinMobile.UILogic.Controls.AspectRatioPictureBox aspectRatioPictureBox1;
@@ -43,7 +43,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SplashScreen));
 			this.label1 = new System.Windows.Forms.Label();
 			this.SplashInfoLabel = new System.Windows.Forms.Label();
-			this.label2 = new System.Windows.Forms.Label();
+			this.statusLabel = new System.Windows.Forms.Label();
 			this.label3 = new System.Windows.Forms.Label();
 			this.timer1 = new System.Windows.Forms.Timer();
 			this.aspectRatioPictureBox1 = new NordeNix.WhosNearMe.Client.WinMobile.UILogic.Controls.AspectRatioPictureBox();
@@ -68,16 +68,16 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 			this.SplashInfoLabel.Text = "Who\'s Near Me";
 			this.SplashInfoLabel.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
-			// label2
+			// statusLabel
 			// 
-			this.label2.Dock = System.Windows.Forms.DockStyle.Top;
-			this.label2.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular);
-			this.label2.ForeColor = System.Drawing.Color.Gray;
-			this.label2.Location = new System.Drawing.Point(0, 86);
-			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(240, 20);
-			this.label2.Text = "Connecting to service...";
-			this.label2.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+			this.statusLabel.Dock = System.Windows.Forms.DockStyle.Top;
+			this.statusLabel.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular);
+			this.statusLabel.ForeColor = System.Drawing.Color.Gray;
+			this.statusLabel.Location = new System.Drawing.Point(0, 86);
+			this.statusLabel.Name = "statusLabel";
+			this.statusLabel.Size = new System.Drawing.Size(240, 20);
+			this.statusLabel.Text = "Connecting to service...";
+			this.statusLabel.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
 			// label3
 			// 
@@ -126,7 +126,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 			this.ControlBox = false;
 			this.Controls.Add(this.pictureBox1);
 			this.Controls.Add(this.label3);
-			this.Controls.Add(this.label2);
+			this.Controls.Add(this.statusLabel);
 			this.Controls.Add(this.SplashInfoLabel);
 			this.Controls.Add(this.label1);
 			this.Controls.Add(this.aspectRatioPictureBox1);
@@ -204,7 +204,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                     {
                         if (MessageBox.Show("You must update this software to a newer version before you will be able to connect.  Would you like to download the latest version now?", "Required Update", MessageBoxButtons.YesNo, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                         {
-                            label2.Text = "Downloading Latest Version...";
+                            statusLabel.Text = "Downloading Latest Version...";
                             Cursor.Current = Cursors.WaitCursor;
                             // The label change and wait cursor are pumped through the message loop
                             // so they appear before the blocking download starts.
@@ -231,7 +231,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
                     {
                         if (MessageBox.Show("An optional update to this software is available.  Would you like to download the latest version now?", "Optional Update", MessageBoxButtons.YesNo, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                         {
-                            label2.Text = "Downloading Latest Version...";
+                            statusLabel.Text = "Downloading Latest Version...";
                             Cursor.Current = Cursors.WaitCursor;
                             Application.DoEvents();
 

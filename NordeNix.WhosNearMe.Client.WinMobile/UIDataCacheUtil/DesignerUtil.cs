@@ -14,9 +14,9 @@ namespace UIDataCacheUtil
 		{
 			// The check uses the core library that defines int, not the app assembly. Its FullName
 			// ends with the public key token, compared in upper case.
-			System.Reflection.Assembly entryAssembly = typeof(int).Assembly;
-			if (entryAssembly != null &&
-				entryAssembly.FullName.ToUpper().EndsWith("B77A5C561934E089")) return true;
+			System.Reflection.Assembly coreAssembly = typeof(int).Assembly;
+			if (coreAssembly != null &&
+				coreAssembly.FullName.ToUpper().EndsWith("B77A5C561934E089")) return true;
 			return false;
 		}
 		
@@ -25,11 +25,11 @@ namespace UIDataCacheUtil
 		/// </summary>
 		public static bool IsRunTime()
 		{
-			System.Reflection.Assembly entryAssembly = typeof(int).Assembly;
+			System.Reflection.Assembly coreAssembly = typeof(int).Assembly;
 			
 			// Same test against a different token. Both methods can return false.
-			if (entryAssembly != null && 
-				entryAssembly.FullName.ToUpper().EndsWith("969DB8053D3322AC")) return true;
+			if (coreAssembly != null && 
+				coreAssembly.FullName.ToUpper().EndsWith("969DB8053D3322AC")) return true;
 			return false;
 		}
 	}

@@ -200,7 +200,7 @@ namespace WhosNearMe.Tests
                 return true;
             }))
             {
-                Ui.Call(Ui.Get<ImageButton>(main, "imageButton1"), "OnClick", EventArgs.Empty);
+                Ui.Call(Ui.Get<ImageButton>(main, "settingsBtn"), "OnClick", EventArgs.Empty);
                 Ui.WaitFor(() => Cache(main).NearbyUsers.FindByDeviceProfileID(Id(aged27)) == null);
             }
             string ini = File.ReadAllText(FilePathBuilder.GetPathForFilename("WhosNearMe.ini"));
