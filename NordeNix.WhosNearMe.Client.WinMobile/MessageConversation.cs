@@ -381,7 +381,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
 
         private void textBox1_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Return || e.KeyCode == Keys.Return) // iPAQ vs HTC
+            if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Return) // iPAQ vs HTC
             {
                 SendMessage();
             }
