@@ -155,6 +155,7 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             textBox1.TabIndex = 2;
             textBox1.TextChanged += new EventHandler(textBox1_TextChanged);
             textBox1.KeyDown += new KeyEventHandler(textBox1_KeyDown);
+            textBox1.KeyPress += new KeyPressEventHandler(textBox1_KeyPress);
             textBox1.GotFocus += new EventHandler(textBox1_GotFocus);
             textBox1.LostFocus += new EventHandler(textBox1_LostFocus);
             // 
@@ -384,6 +385,18 @@ namespace NordeNix.WhosNearMe.Client.WinMobile
             if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Return) // iPAQ vs HTC
             {
                 SendMessage();
+            }
+        }
+
+        /// <summary>
+        /// The Return that sent the message reaches the cleared box as a character next; handled
+        /// here, it leaves no line break behind.
+        /// </summary>
+        private void textBox1_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == '\r')
+            {
+                e.Handled = true;
             }
         }
 

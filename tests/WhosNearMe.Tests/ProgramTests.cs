@@ -373,8 +373,13 @@ namespace WhosNearMe.Tests
             conversation.Show();
             TextBox text = Ui.Get<TextBox>(conversation, "textBox1");
             text.Text = "on my way";
-            Ui.Call(text, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+            text.Focus();
+            // Return as the window system hands it to the box: the key goes down, then comes as a character.
+            Key(conversation, Keys.Enter);
+            Ui.Call(text, "WndProc", Message.Create(text.Handle, 0x102, (IntPtr)'\r', IntPtr.Zero));
             Assert.Equal("on my way", Ui.Get<UIDataCache>(conversation, "m_uiCache").Messages.Rows[0][2]);
+            Assert.Equal("", text.Text);
+            Assert.False(Ui.Get<ImageButton>(conversation, "sendBtn").Enabled);
         }
 
         /// <summary>Taps the toolbar item with the given index; the items are 50 wide, centred.</summary>
